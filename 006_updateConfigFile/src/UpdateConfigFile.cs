@@ -1,0 +1,177 @@
+using System;
+using System.Security.AccessControl;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration.Install;
+using System.Xml;
+using System.IO;
+using storageUtils;
+
+namespace updateConfigFile {
+	[RunInstaller(true)]
+	public partial class UpdateConfigFile : Installer {
+		private const string TEMP_FOLDER = "temp";
+		private const string ROOT_ELM = "appConfig";
+		private const string ROOT_ATTR = "version";
+		private const string PRES_VAL_ATTR = "pv";
+		private const string PRESERVE_VAL = "1";
+		private int root_depth;
+		private XmlNodeList tempXnl;
+
+		public UpdateConfigFile() {
+			InitializeComponent();
+		}
+
+		public override void Install(System.Collections.IDictionary stateSaver) {
+			base.Install(stateSaver);
+			char fs = Path.DirectorySeparatorChar;
+			String newDir = new FileInfo(Context.Parameters["assemblyPath"]).Directory.Parent.FullName;
+			String installedDir = new FileInfo(Context.Parameters["assemblyPath"]).Directory.FullName;
+			FileInfo newsfi = new FileInfo(newDir + fs + "measureAppCfg.xml");
+			FileInfo intsfi = new FileInfo(installedDir + fs + "measureAppCfg.xml");
+			loadProperties(newsfi, intsfi);
+			String fileDestination = installedDir + Path.DirectorySeparatorChar + "measureAppCfg.xml";
+			String fileDestination0 = newDir + Path.DirectorySeparatorChar + "measureAppCfg.xml";
+			try {
+				FileSecurity fs2 = System.IO.File.GetAccessControl(fileDestination);
+				fs2.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
+				System.IO.File.SetAccessControl(fileDestination, fs2);
+			} catch (Exception ex) {}
+			try {
+				FileSecurity fs2 = System.IO.File.GetAccessControl(fileDestination0);
+				fs2.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
+				System.IO.File.SetAccessControl(fileDestination0, fs2);
+			} catch (Exception ex) {}
+		}
+
+		private bool loadProperties(FileInfo intalledFI, FileInfo newFI) {
+			if (!newFI.Exists) { return false; }
+			if (!intalledFI.Exists) {
+				newFI.CopyTo(intalledFI.FullName, true);
+				return true;
+			}
+			XmlDocument xmlDocSrc = new XmlDocument();
+			XmlDocument xmlDocDest = new XmlDocument();
+			try {
+				xmlDocSrc.LoadXml(FileUtilsLib.loadString(newFI));
+				try {
+					xmlDocDest.LoadXml(FileUtilsLib.loadString(intalledFI));
+				} catch (Exception ex) {							
+					newFI.CopyTo(intalledFI.FullName, true);
+					return true;
+				}
+				if (xmlDocSrc.HasChildNodes) {
+					if (xmlDocDest.HasChildNodes) {
+						if (initProcessXml(xmlDocSrc, xmlDocDest)) {
+							StringWriter writer = new StringWriter();
+							XmlTextWriter xwriter = new XmlTextWriter(writer);
+							xmlDocSrc.Save(xwriter);
+							FileUtilsLib.storeStringNewFile(intalledFI, writer.ToString());
+						}
+					} else {
+						newFI.CopyTo(intalledFI.FullName, true);
+					}
+				}
+			} catch (Exception ex) {
+				return false;
+			}
+			return true;
+		}
+
+		private bool initProcessXml(XmlDocument xmlTextReaderSrc, XmlDocument xmlTextReaderDest) {
+			try {
+				XmlElement srcRoot = (XmlElement)xmlTextReaderSrc.GetElementsByTagName(ROOT_ELM)[0];
+				XmlElement destRoot = (XmlElement)xmlTextReaderDest.GetElementsByTagName(ROOT_ELM)[0];
+				if (srcRoot != null && destRoot != null) {
+					String sourceVersion = srcRoot.GetAttribute(ROOT_ATTR);
+					String destVersion = destRoot.GetAttribute(ROOT_ATTR);
+					if (!String.IsNullOrEmpty(sourceVersion)) {
+						if (!String.IsNullOrEmpty(destVersion)) {
+							Version sourceVer = new Version(sourceVersion);
+							Version destVer = new Version(destVersion);
+							if (sourceVer <= destVer) {
+								return false;
+							}
+						}
+					} else {
+						return false;
+					}
+					processXml(srcRoot, destRoot);
+				}
+			} catch (Exception ex) {}
+			return true;
+		}
+
+		private void processXml(XmlElement rootElmNew, XmlElement rootElmInst) {
+			XmlNodeList ins_xnl = rootElmInst.ChildNodes;
+			String pv;
+            foreach (XmlNode xnItem in ins_xnl)
+            {
+                if (xnItem.NodeType == XmlNodeType.Element) {
+					XmlElement ele = (XmlElement)xnItem;
+					if (!String.IsNullOrEmpty(pv = ele.GetAttribute(PRES_VAL_ATTR))) {
+						if (pv.Equals(PRESERVE_VAL)) {
+							copyValFromInstalled(ele, rootElmNew);
+						}
+					} else if (checkNewForOverwrite(ele.Name, rootElmNew)) {
+						copyValFromInstalled(ele, rootElmNew);
+					}
+                }
+			}
+		}
+
+		private bool checkNewForOverwrite(String elmName, XmlElement xmlElm) {
+			try {
+				xmlElm = gatherElm(elmName, xmlElm);
+				String pv = xmlElm.GetAttribute(PRES_VAL_ATTR);
+				switch (pv) {
+					case PRESERVE_VAL:
+						return true;
+				}
+			} catch (Exception ex) { }
+			return false;
+		}
+
+		private void copyValFromInstalled(XmlElement elmInst, XmlElement rootElmTarget) {
+			XmlElement ele_target;
+			if ((ele_target = gatherElm(elmInst.Name, rootElmTarget)) != null) {
+				String value_temp;
+				if (elmInst.LastChild != null && (value_temp = elmInst.LastChild.Value) != null) {
+					ele_target.InnerText = value_temp;
+				}
+			}
+		}
+
+		private XmlElement gatherElm(String elmName, XmlElement xmlElm) {
+			try {
+				tempXnl = xmlElm.GetElementsByTagName(elmName);
+				for (int i = 0; i < tempXnl.Count; i++) {
+					if (tempXnl[i].NodeType == XmlNodeType.Element) {
+						return (XmlElement)tempXnl[i];
+					}
+				}
+			} catch (Exception ex) { }
+			return null;
+		}
+
+		private void cleanup(FileInfo newFI) {
+			try {
+				foreach (FileInfo fi in newFI.Directory.GetFiles()) {
+					fi.Delete();
+				}
+				newFI.Directory.Delete(true);
+			} catch (Exception ex) { }
+		}
+
+		private XmlTextReader getXmlTextReader(FileInfo fi) {
+			StreamReader sr = null;
+			try {
+				sr = fi.OpenText();
+				return new XmlTextReader(sr);
+			} catch (Exception ex) {
+				return null;
+			}
+		}
+	}
+}
