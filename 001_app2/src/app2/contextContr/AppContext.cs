@@ -2,18 +2,14 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using app2.dataManipulation.binary;
-using app2.dataManipulation.binary.dev;
 using EmailUtilsMy;
-using BralenorCom.util;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using app2.dataManipulation;
-using app2.dataManipulation.export;
 using storageUtils;
-using Bralenor.All.ClassLibrary.Comunication.BralenorMeter;
-using app2.dataManipulation.dev;
+using static Redas.All.ClassLibrary.Comunication.RedasMeter;
 using storageUtils.Properties;
 using LangTags = storageUtils.Properties.LangTags;
 
@@ -307,9 +303,9 @@ namespace app2.contextContr
         String fileML = null;
 
 
-        private Bralenor.All.ClassLibrary.Comunication.BralenorMeter.STR_PARAM paramTime;
-        private Bralenor.All.ClassLibrary.Comunication.BralenorMeter.STR_PARAM paramClrmx;
-        private Bralenor.All.ClassLibrary.Comunication.BralenorMeter.STR_PARAM paramClrTam;
+        private Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM paramTime;
+        private Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM paramClrmx;
+        private Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM paramClrTam;
 
 
         public class SettingsData
@@ -527,7 +523,7 @@ namespace app2.contextContr
         public static readonly float[] WARN_CONSUMPTION_DIFF = { 100, 10000, 100, 1000 };
         public static readonly float[] WARN_WM_REMOVED_TIME = { 1, 50, 1, 20 };
         public static readonly char[] FILTER_NON_ZERO = {'1', '2', '3', '4', '5', '6', '7', '8', '9'};
-        public static readonly Dictionary<eCommand, string> BralenorCmdDesc = new Dictionary<eCommand, string>()
+        public static readonly Dictionary<eCommand, string> RedasCmdDesc = new Dictionary<eCommand, string>()
         {
             {eCommand.clrmx, storageUtils.Properties.LangTags.MaximumZeroing},
             {eCommand.settim, storageUtils.Properties.LangTags.TimeSetting},
@@ -614,21 +610,21 @@ namespace app2.contextContr
 
         private void initServiceCmds()
         {
-            paramTime = new Bralenor.All.ClassLibrary.Comunication.BralenorMeter.STR_PARAM();
-            paramTime.command = Bralenor.All.ClassLibrary.Comunication.BralenorMeter.eCommand.settim;
+            paramTime = new Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM();
+            paramTime.command = Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.settim;
             paramTime.heslo = DEFAULT_PASS_STAR;
             paramTime.str_device.no_open = true;
             paramTime.str_device.no_close = false;
 
 
-            paramClrmx = new Bralenor.All.ClassLibrary.Comunication.BralenorMeter.STR_PARAM();
-            paramClrmx.command = Bralenor.All.ClassLibrary.Comunication.BralenorMeter.eCommand.clrmx;
+            paramClrmx = new Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM();
+            paramClrmx.command = Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.clrmx;
             paramClrmx.heslo = DEFAULT_PASS_STAR;
             paramClrmx.str_device.no_open = true;
             paramClrmx.str_device.no_close = false;
 
-            paramClrTam = new Bralenor.All.ClassLibrary.Comunication.BralenorMeter.STR_PARAM();
-            paramClrTam.command = Bralenor.All.ClassLibrary.Comunication.BralenorMeter.eCommand.clrtam;
+            paramClrTam = new Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM();
+            paramClrTam.command = Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.clrtam;
             paramClrTam.heslo = DEFAULT_PASS_1;
             paramClrTam.str_device.no_open = true;
             paramClrTam.str_device.no_close = false;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using app2.utils;
 using System.Xml;
-using Redas.All.ClassLibrary.Comunication.RedasMeter;
+using Redas.All.ClassLibrary.Comunication;
 using app2.contextContr;
 
 namespace app2.dataManipulation

@@ -7,8 +7,8 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Collections;
 using System.Windows.Forms;
-using Redas.All.ClassLibrary.Comunication.RedasMeter;
-using Redas.All.ClassLibrary.archive;
+using static Redas.All.ClassLibrary.Comunication.RedasMeter;
+using app2.dataManipulation.binary;
 using SecurityLib_AES;
 using storageUtils;
 using app2.contextContr;
@@ -64,7 +64,7 @@ namespace app2.dataManipulation
                 fs.Close();
                 // The ML file is always decrypted with the session key, regardless of any
                 // encryption-off setting.
-                string cdata = CryptoUtils.decryptAES(data, AppContext.InstanceAC.PASSWD_MD5_CRYPT);
+                string cdata = SecurityLib_AES.CryptoUtils.decryptAES(data, AppContext.InstanceAC.PASSWD_MD5_CRYPT);
                 return cdata;
             }
             else
@@ -318,7 +318,7 @@ namespace app2.dataManipulation
             try
             {
                 // The echo argument does not affect what this method does.
-                byte[] data = CryptoUtils.encryptAES(str, AppContext.InstanceAC.PASSWD_MD5_CRYPT);
+                byte[] data = SecurityLib_AES.CryptoUtils.encryptAES(str, AppContext.InstanceAC.PASSWD_MD5_CRYPT);
                 FileStream fs = new FileStream(file.FullName, FileMode.Create);
                 fs.Write(data, 0, data.Length);
                 fs.Flush();
@@ -515,7 +515,7 @@ namespace app2.dataManipulation
         private static byte[] doEncryptIfOn(string data)
         {
             return (isEncryptionOff() ? System.Text.Encoding.UTF8.GetBytes(data)
-                        : CryptoUtils.encryptAES(data.ToString(), AppContext.InstanceAC.PASSWD_MD5_CRYPT));
+                        : SecurityLib_AES.CryptoUtils.encryptAES(data.ToString(), AppContext.InstanceAC.PASSWD_MD5_CRYPT));
         }
 
         
@@ -596,7 +596,7 @@ namespace app2.dataManipulation
                 }
                 // The service report is always encrypted even though the encryption-off checkbox
                 // exists, so the ".bin" name always matches its content.
-                byte[] tempBA = CryptoUtils.encryptAES(sb.ToString(), AppContext.InstanceAC.PASSWD_MD5_CRYPT);
+                byte[] tempBA = SecurityLib_AES.CryptoUtils.encryptAES(sb.ToString(), AppContext.InstanceAC.PASSWD_MD5_CRYPT);
                 fs.Write(tempBA, 0, tempBA.Length);
                 fs.Flush();
                 fs.Close();
@@ -870,7 +870,7 @@ namespace app2.dataManipulation
 
                 }
 
-                byte[] dataEnc = CryptoUtils.encryptAES(EntireSB.ToString(), AppContext.InstanceAC.PASSWD_MD5_CRYPT);
+                byte[] dataEnc = SecurityLib_AES.CryptoUtils.encryptAES(EntireSB.ToString(), AppContext.InstanceAC.PASSWD_MD5_CRYPT);
                 fs.Write(dataEnc, 0, dataEnc.Length);
                 fs.Flush();
                 fs.Close();
@@ -919,7 +919,7 @@ namespace app2.dataManipulation
                     }
                     else
                     {
-                        dataEncr = CryptoUtils.encryptAES_raw(serBin.getBytesFromStrem(mStream), AppContext.InstanceAC.PASSWD_MD5_CRYPT);
+                        dataEncr = SecurityLib_AES.CryptoUtils.encryptAES_raw(serBin.getBytesFromStrem(mStream), AppContext.InstanceAC.PASSWD_MD5_CRYPT);
                         extension = ".bin";
                     }
 
@@ -1587,7 +1587,7 @@ namespace app2.dataManipulation
                         return str.Trim(new char[]{'\0'}).Trim();
                     }
                 }
-                string cdata = CryptoUtils.decryptAES(data, AppContext.InstanceAC.PASSWD_MD5_CRYPT);
+                string cdata = SecurityLib_AES.CryptoUtils.decryptAES(data, AppContext.InstanceAC.PASSWD_MD5_CRYPT);
 
 
                 return cdata;

@@ -5,14 +5,10 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using app2.contextContr;
-using app2.serviceMaintain;
 using Redas.All.ClassLibrary.Comunication;
 using app2.utils;
-using app2.settingContr;
-using app2.factoryContr;
 using storageUtils;
 using storageUtils.Properties;
-using Higuchi.Mail;
 
 namespace app2.dataManipulation
 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using app2.contextContr;
-using app2.dataObjects;
 using app2.dataManipulation;
-using app2.dataObjects.vallatec;
 
 using storageUtils;
 using storageUtils.Properties;

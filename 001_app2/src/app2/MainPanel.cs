@@ -1,0 +1,200 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using app2.contextContr;
+using app2.dataManipulation;
+using storageUtils.Properties;
+
+namespace app2
+{
+    /// <summary>
+    /// Main window: the list of the current level, the UP/DOWN/RECORD/RECORD_STOP/EXPORT buttons,
+    /// the bottom info line, the info window and the menu from which every job is started.
+    /// </summary>
+    class MainPanel : Form, DisplayStateMyI
+    {
+        Panel listPanel;
+        Panel buttonsPanel;
+        Label bottomInfoLB;
+        TextBox infoTB;
+        MainMenu mainMenu;
+        MyImageButton upBT, downBT, recordBT, recordStopBT;
+        Button emailBT;
+        MenuItem emailMI;
+        ListView currentList;
+
+        public MainPanel()
+        {
+            this.SuspendLayout();
+            this.ClientSize = new Size(480, 600);
+            this.BackColor = Color.FromArgb(192, 255, 255);
+            this.Font = new Font("Arial", 10F);
+
+            listPanel = new Panel();
+            listPanel.Dock = DockStyle.Fill;
+
+            upBT = addButton(AppContext.IMG_GO_UP, AppContext.UP_BT, (s, e) => ControllContext.InstanceCC.goUp());
+            downBT = addButton(AppContext.IMG_GO_DOWN, AppContext.DOWN_BT, (s, e) => ControllContext.InstanceCC.filterItem_Clicked(currentList, e));
+            recordBT = addButton(AppContext.IMG_RECORD, AppContext.RECORD_BT, (s, e) => startReading());
+            recordStopBT = addButton(AppContext.IMG_RECORD_STOP, AppContext.RECORD_STOP_BT, (s, e) => stopReading());
+            emailBT = new Button();
+            emailBT.Text = "@";
+            emailBT.Size = new Size(56, 56);
+            emailBT.Enabled = false;
+            buttonsPanel = new FlowLayoutPanel();
+            buttonsPanel.Dock = DockStyle.Bottom;
+            buttonsPanel.Height = 62;
+            buttonsPanel.Controls.AddRange(new Control[] { upBT, downBT, recordBT, recordStopBT, emailBT });
+
+            bottomInfoLB = new Label();
+            bottomInfoLB.Dock = DockStyle.Bottom;
+            bottomInfoLB.Height = 24;
+            bottomInfoLB.BackColor = Color.White;
+
+            infoTB = new TextBox();
+            infoTB.Multiline = true;
+            infoTB.ReadOnly = true;
+            infoTB.ScrollBars = ScrollBars.Vertical;
+            infoTB.Dock = DockStyle.Bottom;
+            infoTB.Height = 110;
+
+            this.Controls.Add(listPanel);
+            this.Controls.Add(buttonsPanel);
+            this.Controls.Add(bottomInfoLB);
+            this.Controls.Add(infoTB);
+
+            mainMenu = new MainMenu();
+            MenuItem menu = new MenuItem(LangTags.Menu);
+            MenuItem shortCmdMI = new MenuItem("Short commands");
+            shortCmdMI.Checked = ControllContext.InstanceCC.Properties.getProperty(AppContext.CODE_SHORT_CMD_ON).Equals("1");
+            shortCmdMI.Click += (s, e) =>
+            {
+                shortCmdMI.Checked = !shortCmdMI.Checked;
+                ControllContext.InstanceCC.Properties.setProperty(AppContext.CODE_SHORT_CMD_ON, shortCmdMI.Checked ? "1" : "0");
+            };
+            AppContext.InstanceAC.ShortCmdOn = shortCmdMI;
+            MenuItem encryptionOffMI = new MenuItem("Export without encryption");
+            encryptionOffMI.Click += (s, e) => encryptionOffMI.Checked = !encryptionOffMI.Checked;
+            AppContext.InstanceAC.TurnEncryptionOffByMeasure = encryptionOffMI;
+            emailMI = new MenuItem(LangTags.ExportDataOverEmail);
+            emailMI.Enabled = false;
+            AppContext.InstanceAC.EmailGuiElements[0] = emailBT;
+            AppContext.InstanceAC.EmailGuiElements[1] = emailMI;
+            menu.MenuItems.AddRange(new MenuItem[] {
+                new MenuItem(LangTags.Read, (s, e) => startReading()),
+                new MenuItem(LangTags.ReadingTermination, (s, e) => stopReading()),
+                emailMI, shortCmdMI, encryptionOffMI,
+                new MenuItem(LangTags.Close, (s, e) => Close()) });
+            mainMenu.MenuItems.Add(menu);
+            this.Menu = mainMenu;
+            this.ResumeLayout(true);
+        }
+
+        MyImageButton addButton(string image, string name, EventHandler click)
+        {
+            MyImageButton bt = new MyImageButton(image);
+            bt.Name = name;
+            bt.Click += click;
+            return bt;
+        }
+
+        /// <summary>Replaces the list shown.</summary>
+        public void setList(ListView lv)
+        {
+            listPanel.SuspendLayout();
+            listPanel.Controls.Clear();
+            listPanel.Controls.Add(lv);
+            listPanel.ResumeLayout(true);
+            currentList = lv;
+            lv.Focus();
+        }
+
+        public void setBottomInfo(string text)
+        {
+            runOnUi(() => bottomInfoLB.Text = text);
+        }
+
+        public void infoWindowAdd(string line)
+        {
+            runOnUi(() => infoTB.AppendText(line + "\r\n"));
+        }
+
+        public void infoWindowSet(string text)
+        {
+            runOnUi(() => infoTB.Text = text);
+        }
+
+        void runOnUi(MethodInvoker action)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(action);
+            }
+            else
+            {
+                action();
+            }
+        }
+
+        /// <summary>Gives the buttons back after a reading or a service command.</summary>
+        public void enableButtons()
+        {
+            runOnUi(() =>
+            {
+                ControllContext.InstanceCC.MeasureInProgress = false;
+                upBT.Enabled = downBT.Enabled = recordBT.Enabled = true;
+            });
+        }
+
+        void disableButtons()
+        {
+            upBT.Enabled = downBT.Enabled = recordBT.Enabled = false;
+        }
+
+        /// <summary>
+        /// Reads the devices of the current level, or of the selected rows: with the adapter check
+        /// on, through AdapterCheck, else at once.
+        /// </summary>
+        void startReading()
+        {
+            ArrayList addrDec = ControllContext.InstanceCC.getDevicesAddrForLevel(currentList);
+            if (addrDec.Count == 0 || ControllContext.InstanceCC.MeasureInProgress)
+            {
+                return;
+            }
+            disableButtons();
+            ControllContext.InstanceCC.MeasureInProgress = true;
+            infoWindowAdd(AppContext.BOTTON_INFO_REC_START);
+            if (AppContext.InstanceAC.CheckComPorts)
+            {
+                AdapterCheck.InstanceAC.initCheckAdapter(listPanel, addrDec);
+            }
+            else
+            {
+                ControllContext.InstanceCC.startMeasure(addrDec);
+            }
+        }
+
+        void stopReading()
+        {
+            if (ControllContext.InstanceCC.MeasureInProgress)
+            {
+                ControllContext.InstanceCC.MeasureInProgress = false;
+                infoWindowAdd(AppContext.BOTTON_INFO_REC_STOP);
+            }
+        }
+
+        public void updateMy(StateHolderMy info)
+        {
+            infoWindowSet(info.Message + ": " + info.CurrentCount + "/" + info.TotalCount);
+        }
+
+        public void setFinalReport(StateHolderMy info)
+        {
+            AppContext.InstanceAC.LastExportReport = info.Report;
+            infoWindowAdd(info.Report);
+        }
+    }
+}
