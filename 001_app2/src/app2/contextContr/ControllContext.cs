@@ -126,8 +126,8 @@ namespace app2.contextContr
 		/// </summary>
 		public static void setCurrentWorkingDirectory()
 		{
-			FileUtilsLib.setWorkingHomeDir(Application.ExecutablePath);
-			Directory.SetCurrentDirectory(Path.GetDirectoryName(Application.ExecutablePath));
+			FileUtilsLib.setWorkingHomeDir(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "app2.exe"));
+			Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
 		}
 
 		/// <summary>
@@ -136,7 +136,7 @@ namespace app2.contextContr
 		/// </summary>
 		public void initControllContext()
 		{
-			DirectoryInfo exeDir = new FileInfo(Application.ExecutablePath).Directory;
+			DirectoryInfo exeDir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
 			Properties = new AppProperties(new FileInfo(Path.Combine(exeDir.Parent.FullName, CONFIG_FILE)),
 				new FileInfo(Path.Combine(exeDir.FullName, CONFIG_FILE)));
 			AppContext ac = AppContext.InstanceAC;
