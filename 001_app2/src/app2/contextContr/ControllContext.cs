@@ -420,7 +420,7 @@ namespace app2.contextContr
 
 		public void displayMeasureProcessing(string s)
 		{
-			MainPanel.infoWindowSet(AppContext.InstanceAC.DeviceNumberMeasuring + ": " + s);
+			MainPanel.setBottomInfo(AppContext.InstanceAC.DeviceNumberMeasuring + ": " + s);
 		}
 
 		public void markDeviceTempInit(string addrHex)
@@ -584,7 +584,7 @@ namespace app2.contextContr
 		{
 			foreach (DeviceMO dmo in AllDevicesDMO_HT.Values)
 			{
-				if (dmo.MeasureValues != null)
+				if (dmo.MeasureValues.Count > 0)
 				{
 					CheckErrs.InstaceChE.checkAndSetUserManErrs(dmo);
 				}
@@ -699,6 +699,7 @@ namespace app2.contextContr
 			{
 				case StateScreen.StreetNumbers:
 					lv = new customGui.MyListView1(LangTags.StreetNum, LangTags.FlatNum, 0, false);
+					lv.setColumnWidth(200, 100);
 					foreach (IGrouping<string, AddrMO> g in addrs.Where(a => a.StreetName == ac.StreetName).GroupBy(a => a.StreetNumber).OrderBy(g => g.Key))
 					{
 						lv.AddData(g.Key, g.Count().ToString());
@@ -707,6 +708,7 @@ namespace app2.contextContr
 					break;
 				case StateScreen.FlatNumbers:
 					lv = new customGui.MyListView1(LangTags.FlatNum, LangTags.LastName, LangTags.Fill, 1, false);
+					lv.setColumnWidth(80, 200, 80);
 					foreach (AddrMO amo in addrs.Where(a => a.StreetName == ac.StreetName && a.StreetNumber == ac.StreetNumber).OrderBy(a => a.FlatNumber))
 					{
 						amo.updateFill();
@@ -719,7 +721,8 @@ namespace app2.contextContr
 					info = AppContext.BOTTON_INFO_STREET + ac.StreetName + ", " + AppContext.BOTTON_INFO_ST_NUM + ac.StreetNumber;
 					break;
 				case StateScreen.MeasureDevices:
-					lv = new customGui.MyListView1(LangTags.DeviceId, LangTags.RFAddress, LangTags.Type, LangTags.State, 0, false);
+					lv = new customGui.MyListView1(LangTags.DeviceId, LangTags.RFAddress, LangTags.Type, LangTags.State, 2, false);
+					lv.setColumnWidth(90, 80, 120, 110);
 					foreach (string id in ac.Addr_MO.DevicesHT.Keys.Cast<string>().OrderBy(i => i))
 					{
 						DeviceMO dmo = (DeviceMO)AllDevicesDMO_HT[id];
@@ -731,9 +734,10 @@ namespace app2.contextContr
 					break;
 				case StateScreen.MeasureMain:
 				case StateScreen.MeasureDetail:
-					lv = new customGui.MyListView1(LangTags.Name, LangTags.Value, 1, false);
+					lv = new customGui.MyListView1(LangTags.Name, LangTags.Value, 0, false);
+					lv.setColumnWidth(200, 160);
 					DeviceMO device = (DeviceMO)AllDevicesDMO_HT[ac.DeviceNumber];
-					Dictionary<string, string> values = device.MeasureValues ?? new Dictionary<string, string>();
+					Dictionary<string, string> values = device.MeasureValues;
 					string key = getIfModifiedID(getType(device), ac.MainValuesCodesD);
 					if (ac.StateCurrent == StateScreen.MeasureMain && key != null)
 					{
@@ -754,6 +758,7 @@ namespace app2.contextContr
 				default:
 					ac.setStateCurrent_noUpdate(StateScreen.StreetNames);
 					lv = new customGui.MyListView1(LangTags.Street, LangTags.StreetNum, 0, false);
+					lv.setColumnWidth(200, 100);
 					foreach (IGrouping<string, AddrMO> g in addrs.GroupBy(a => a.StreetName).OrderBy(g => g.Key))
 					{
 						lv.AddData(g.Key, g.Select(a => a.StreetNumber).Distinct().Count().ToString());

@@ -594,6 +594,7 @@ namespace app2.dataManipulation
         public DeviceMO(String id, String addressRF, String type)
         {
             deviceID = id;
+            measureValues = new Dictionary<String, String>();
             try
             {
                 // The address is parsed as hex only to validate it, and the value is discarded.
