@@ -82,9 +82,17 @@ namespace app2
             emailMI.Enabled = false;
             AppContext.InstanceAC.EmailGuiElements[0] = emailBT;
             AppContext.InstanceAC.EmailGuiElements[1] = emailMI;
+            MenuItem serviceMI = new MenuItem(LangTags.ServiceCmds);
+            serviceMI.MenuItems.AddRange(new MenuItem[] {
+                new MenuItem(LangTags.TimeSetting, (s, e) => startService(Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.TIME_SET)),
+                new MenuItem("Reset", (s, e) => startService(Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.RESET)),
+                new MenuItem(LangTags.RFAddressChange, (s, e) => startService(Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.DEVICE_ADRESS_CHANGE)) });
             menu.MenuItems.AddRange(new MenuItem[] {
                 new MenuItem(LangTags.Read, (s, e) => startReading()),
                 new MenuItem(LangTags.ReadingTermination, (s, e) => stopReading()),
+                serviceMI,
+                new MenuItem(LangTags.PortDetection, (s, e) => AdapterCheck.InstanceAC.detectAdapter(listPanel)),
+                new MenuItem(LangTags.AvailableComPorts, (s, e) => ControllContext.InstanceCC.checkComPorts()),
                 emailMI, shortCmdMI, encryptionOffMI,
                 new MenuItem(LangTags.Close, (s, e) => Close()) });
             mainMenu.MenuItems.Add(menu);
@@ -148,24 +156,17 @@ namespace app2
             });
         }
 
-        void disableButtons()
-        {
-            upBT.Enabled = downBT.Enabled = recordBT.Enabled = false;
-        }
-
         /// <summary>
         /// Reads the devices of the current level, or of the selected rows: with the adapter check
         /// on, through AdapterCheck, else at once.
         /// </summary>
         void startReading()
         {
-            ArrayList addrDec = ControllContext.InstanceCC.getDevicesAddrForLevel(currentList);
-            if (addrDec.Count == 0 || ControllContext.InstanceCC.MeasureInProgress)
+            ArrayList addrDec = beginRun();
+            if (addrDec == null)
             {
                 return;
             }
-            disableButtons();
-            ControllContext.InstanceCC.MeasureInProgress = true;
             infoWindowAdd(AppContext.BOTTON_INFO_REC_START);
             if (AppContext.InstanceAC.CheckComPorts)
             {
@@ -175,6 +176,29 @@ namespace app2
             {
                 ControllContext.InstanceCC.startMeasure(addrDec);
             }
+        }
+
+        /// <summary>Runs a service command on the devices of the current level, or of the selected rows.</summary>
+        void startService(Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand command)
+        {
+            ArrayList addrDec = beginRun();
+            if (addrDec != null)
+            {
+                AdapterCheck.InstanceAC.initServiceCmd(command, listPanel, addrDec);
+            }
+        }
+
+        /// <summary>The devices for a run, with the buttons locked; null when there are none or a run goes on.</summary>
+        ArrayList beginRun()
+        {
+            ArrayList addrDec = ControllContext.InstanceCC.getDevicesAddrForLevel(currentList);
+            if (addrDec.Count == 0 || ControllContext.InstanceCC.MeasureInProgress)
+            {
+                return null;
+            }
+            upBT.Enabled = downBT.Enabled = recordBT.Enabled = false;
+            ControllContext.InstanceCC.MeasureInProgress = true;
+            return addrDec;
         }
 
         void stopReading()

@@ -159,12 +159,8 @@ namespace app2.contextContr
             }
             else
             {
-                // Without the port check the current str_paramService.adresa is used as it stands;
-                // it must be a key in AllDevicesAddr_HT or the cast result is null and DeviceID
-                // throws.
-                AppContext.InstanceAC.DeviceNumberMeasuring = ((DeviceMO)ControllContext.InstanceCC.AllDevicesAddr_HT[str_paramService.adresa]).DeviceID;
-
-                startCommunicationService();
+                // Without the port check the first address is sent at once.
+                performServiceCmd(addrAL);
             }
 
 

@@ -93,6 +93,7 @@ namespace app2.contextContr
 		static ControllContext instance;
 		GetMeasure getMeasure;
 		string deviceInProgress;
+		ArrayList checkedPorts;
 
 		public static ControllContext InstanceCC
 		{
@@ -552,7 +553,7 @@ namespace app2.contextContr
 			}
 			addToInfoWindow(dmo.DeviceID + ": " + command + " - " + (result ? LangTags.CommandWasSuccessfulyDone : LangTags.CommunicationWasNotSuccessful));
 			FileUtils.storeMeasure(dmo, MainPanel);
-			displayCurrent();
+			markDeviceTempDone(addrHex);
 		}
 
 		public bool repeatMeasureDialog(int repeatToGo, ArrayList measureFailed, int totalNumToMeasure)
@@ -561,11 +562,22 @@ namespace app2.contextContr
 				LangTags.Reading, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes;
 		}
 
+		/// <summary>Asks every serial port of the machine and the set port whether the adapter answers.</summary>
+		public void checkComPorts()
+		{
+			checkedPorts = new ArrayList(System.IO.Ports.SerialPort.GetPortNames());
+			if (!checkedPorts.Contains(AppContext.InstanceAC.CommPort))
+			{
+				checkedPorts.Add(AppContext.InstanceAC.CommPort);
+			}
+			Utils.Instance.detectComPortsConnected(new ArrayList(checkedPorts));
+		}
+
 		public void comPortsChecked(ArrayList resultAl)
 		{
-			foreach (object r in resultAl)
+			for (int i = 0; i < resultAl.Count; i++)
 			{
-				addToInfoWindow(r.ToString());
+				addToInfoWindow(LangTags.Port + " " + checkedPorts[i] + ": " + resultAl[i]);
 			}
 		}
 		#endregion

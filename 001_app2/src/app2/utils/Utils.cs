@@ -58,6 +58,7 @@ namespace app2.utils
 		ArrayList comPortsResult;
 		
 		private void communicate(){
+			redasMeter.StartRF(addrValidated_AL[0].ToString(), str_param);
 		}
 		
 
@@ -75,6 +76,7 @@ namespace app2.utils
 		{
 			try{
 				str_result= data;
+				ControllContext.InstanceCC.MainPanel.Invoke(new EventHandler(ZobrazResult));
 			}
 			catch(Exception){}
 		}
