@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -26,10 +29,25 @@ namespace tests
 <address town=""P2"" street=""Jecna"" no=""3""><subject flat_no=""5"" last_name=""Cerny""><device id=""10000004"" addrRF=""00ABCD04"" type=""RED4WM010""/></subject></address>
 </measures></measure_list>";
 
+        /// <summary>The texts of the message boxes shown so far; each is answered with Answer.</summary>
+        public static readonly List<string> Dialogs = new List<string>();
+        public static DialogResult Answer = DialogResult.No;
+        static Timer dialogTimer;
+
         public static void Init()
         {
             if (!started)
             {
+                dialogTimer = new Timer { Interval = 50 };
+                dialogTimer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
+                    {
+                        Dialogs.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                        f.DialogResult = Answer;
+                    }
+                };
+                dialogTimer.Start();
                 ControllContext.setCurrentWorkingDirectory();
                 ControllContext.InstanceCC.initControllContext();
                 started = true;
@@ -70,6 +88,45 @@ namespace tests
             ControllContext.InstanceCC.MainPanel?.Dispose();
             ControllContext.InstanceCC.launchMainPanel(Validate(path, password));
             Pump(() => false, 100);
+        }
+
+        /// <summary>Meter files for the stand-in, in a new folder: address -> answer lines.</summary>
+        public static void Meters(string ports, params string[] addrAndLines)
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Dir, "meters" + Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(dir, "ports"), ports + "\n");
+            for (int i = 0; i + 1 < addrAndLines.Length; i += 2)
+            {
+                File.WriteAllText(Path.Combine(dir, addrAndLines[i]), addrAndLines[i + 1]);
+            }
+            Environment.SetEnvironmentVariable("RF_METERS_DIR", dir);
+        }
+
+        public static string Water(string id, string errCode = "00", string backFlow = "000000.2")
+        {
+            return "/RED4WM010.v20_001<CR><LF>\nF.F(" + errCode + ")\nC.1(" + id + ")\n1.8.2(" + backFlow + "*m3)\n1.8.0(000012.3*m3)\nC.3.8(00:00:00)\nC.44(05.03.24)\nC.43(01 14:07:09)\n";
+        }
+
+        public static DeviceMO Device(string id)
+        {
+            return (DeviceMO)ControllContext.InstanceCC.AllDevicesDMO_HT[id];
+        }
+
+        public static ArrayList Addresses(params string[] ids)
+        {
+            return new ArrayList(ids.Select(id => Convert.ToUInt32(Device(id).AddressRF, 16).ToString()).ToArray());
+        }
+
+        /// <summary>Runs the UI until a reading or service run has ended.</summary>
+        public static void WaitForRun()
+        {
+            Assert.True(Pump(() => !ControllContext.InstanceCC.MeasureInProgress, 20000));
+            Pump(() => false, 200);
+        }
+
+        public static string InfoWindow()
+        {
+            return ControllContext.InstanceCC.MainPanel.Controls.OfType<TextBox>().Single().Text;
         }
 
         public static ListView CurrentList()

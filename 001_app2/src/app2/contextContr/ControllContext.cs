@@ -210,6 +210,7 @@ namespace app2.contextContr
 		public void launchMainPanel(XmlDocument mlDoc)
 		{
 			MainPanel = new MainPanel();
+			getMeasure = null;
 			AllAddrMO_HT = ParseMeasureList.parseFileFromDoc(mlDoc);
 			AllDevicesDMO_HT = ParseMeasureList.getDevicesDMO_HT();
 			AllDevicesLocationHT = new Hashtable();
@@ -268,6 +269,7 @@ namespace app2.contextContr
 							AllDevicesDMO_HT[dmo.DeviceID] = dmo;
 						}
 					}
+					recheckAll();
 				}
 				catch (Exception)
 				{
