@@ -91,6 +91,9 @@ namespace app2
                 new MenuItem(LangTags.Read, (s, e) => startReading()),
                 new MenuItem(LangTags.ReadingTermination, (s, e) => stopReading()),
                 serviceMI,
+                new MenuItem(LangTags.ManualReading, (s, e) => showManualReading()),
+                new MenuItem(LangTags.ManualRfAddressSetting, (s, e) => showManualAddress()),
+                new MenuItem(LangTags.ErrorValuesSetting, (s, e) => showSettings()),
                 new MenuItem(LangTags.PortDetection, (s, e) => AdapterCheck.InstanceAC.detectAdapter(listPanel)),
                 new MenuItem(LangTags.AvailableComPorts, (s, e) => ControllContext.InstanceCC.checkComPorts()),
                 emailMI, shortCmdMI, encryptionOffMI,
@@ -208,6 +211,102 @@ namespace app2
                 ControllContext.InstanceCC.MeasureInProgress = false;
                 infoWindowAdd(AppContext.BOTTON_INFO_REC_STOP);
             }
+        }
+
+        /// <summary>The device chosen: the selected row of the device list, or the device shown.</summary>
+        string selectedDeviceID()
+        {
+            AppContext ac = AppContext.InstanceAC;
+            if (ac.StateCurrent == StateScreen.MeasureDevices && currentList.SelectedItems.Count > 0)
+            {
+                return currentList.SelectedItems[0].Text;
+            }
+            if (ac.StateCurrent > StateScreen.MeasureDevices && ac.StateCurrent <= StateScreen.MeasureDetail)
+            {
+                return ac.DeviceNumber;
+            }
+            setBottomInfo(AppContext.BOTTON_INFO_ERR_SELECT);
+            return null;
+        }
+
+        /// <summary>A field for each manual code of the chosen device's type, with save and cancel.</summary>
+        void showManualReading()
+        {
+            string id = selectedDeviceID();
+            string[][] codes = id == null ? null : ControllContext.InstanceCC.getManualMeasureCodes(id);
+            if (codes == null)
+            {
+                return;
+            }
+            Panel p = new Panel();
+            p.Bounds = new Rectangle(20, 20, 340, 60 + codes.Length * 30);
+            p.BackColor = Color.LemonChiffon;
+            p.BorderStyle = BorderStyle.FixedSingle;
+            Label title = new Label();
+            title.Bounds = new Rectangle(5, 5, 330, 20);
+            title.Text = AppContext.MANUAL_MEASURE + ": " + id;
+            p.Controls.Add(title);
+            TextBox[] fields = new TextBox[codes.Length];
+            for (int i = 0; i < codes.Length; i++)
+            {
+                Label lb = new Label();
+                lb.Bounds = new Rectangle(5, 30 + i * 30, 180, 24);
+                lb.Text = codes[i][1] + " (" + codes[i][0] + ")";
+                fields[i] = new TextBox();
+                fields[i].Bounds = new Rectangle(190, 30 + i * 30, 140, 24);
+                p.Controls.Add(lb);
+                p.Controls.Add(fields[i]);
+            }
+            Button saveBT = new Button();
+            saveBT.Bounds = new Rectangle(5, 30 + codes.Length * 30, 160, 26);
+            saveBT.Text = AppContext.SAVE_BT;
+            saveBT.Click += (s, e) =>
+            {
+                System.Collections.Generic.Dictionary<string, string> values = new System.Collections.Generic.Dictionary<string, string>();
+                double d;
+                for (int i = 0; i < codes.Length; i++)
+                {
+                    if (!double.TryParse(fields[i].Text, System.Globalization.NumberStyles.Float, AppContext.InstanceAC.NFI, out d))
+                    {
+                        setBottomInfo(LangTags.WrongFormat);
+                        return;
+                    }
+                    values[codes[i][0]] = fields[i].Text;
+                }
+                Controls.Remove(p);
+                ControllContext.InstanceCC.saveManualMeasure(id, values);
+            };
+            Button cancelBT = new Button();
+            cancelBT.Bounds = new Rectangle(170, 30 + codes.Length * 30, 160, 26);
+            cancelBT.Text = AppContext.STR_CANCEL;
+            cancelBT.Click += (s, e) =>
+            {
+                Controls.Remove(p);
+                setBottomInfo(AppContext.BOTTON_INFO_MM_CANCELED);
+            };
+            p.Controls.Add(saveBT);
+            p.Controls.Add(cancelBT);
+            Controls.Add(p);
+            p.BringToFront();
+        }
+
+        void showManualAddress()
+        {
+            string id = selectedDeviceID();
+            if (id != null)
+            {
+                customGui.SingleInputPanel p = new customGui.SingleInputPanel(LangTags.ManualRfAddressSetting, ControllContext.InstanceCC);
+                p.DeviceID = id;
+                Controls.Add(p);
+                p.BringToFront();
+            }
+        }
+
+        void showSettings()
+        {
+            SettngsWindow settings = new SettngsWindow();
+            settings.updateMaxReset();
+            settings.ShowDialog(this);
         }
 
         public void updateMy(StateHolderMy info)

@@ -610,6 +610,42 @@ namespace app2.contextContr
 			MainPanel.infoWindowAdd(s);
 		}
 
+		static bool isReadOrExported(DeviceMO dmo)
+		{
+			return dmo.MeasureStatus <= MeasureStatus.ErrUserManipValueOK || dmo.MeasureStatus == MeasureStatus.Exported;
+		}
+
+		/// <summary>
+		/// The codes and names a device's values are typed in with; null, after telling so, for a
+		/// device already read or exported.
+		/// </summary>
+		public string[][] getManualMeasureCodes(string deviceID)
+		{
+			DeviceMO dmo = (DeviceMO)AllDevicesDMO_HT[deviceID];
+			if (isReadOrExported(dmo))
+			{
+				MessageBox.Show(LangTags.NotPossibleManuallyReadAlreadyReadOrExportedDevice);
+				return null;
+			}
+			Dictionary<string, string[][]> codes = AppContext.InstanceAC.ManualMeasureCodesD;
+			return codes[getIfModifiedID(getType(dmo), codes) ?? AppContext.DEVICE_TYPE_UNKNOWN];
+		}
+
+		/// <summary>Stores typed values on the device as a manual reading, checked and stored like a read one.</summary>
+		public void saveManualMeasure(string deviceID, Dictionary<string, string> values)
+		{
+			DeviceMO dmo = (DeviceMO)AllDevicesDMO_HT[deviceID];
+			dmo.MeasureValues = values;
+			dmo.DeviceType = getType(dmo);
+			dmo.DateTimeO = DateTime.Now;
+			dmo.Measured = AppContext.MEASURE_STATE;
+			dmo.MeasureStatus = MeasureStatus.Manual;
+			CheckErrs.InstaceChE.checkAndSetUserManErrs(dmo);
+			FileUtils.storeMeasure(dmo, MainPanel);
+			displayCurrent();
+			MainPanel.setBottomInfo(AppContext.BOTTON_INFO_MM_SAVED);
+		}
+
 		/// <summary>
 		/// Gives a device a new RF address typed as a decimal number; null when done, else the
 		/// text to show.
@@ -617,7 +653,7 @@ namespace app2.contextContr
 		public string saveManulAddress(string newAddrDec, string deviceID)
 		{
 			DeviceMO dmo = (DeviceMO)AllDevicesDMO_HT[deviceID];
-			if (dmo.MeasureStatus <= MeasureStatus.ErrUserManipValueOK || dmo.MeasureStatus == MeasureStatus.Exported)
+			if (isReadOrExported(dmo))
 			{
 				return LangTags.CannotChangeAddressOfAlreadyReadDevice;
 			}
