@@ -5,6 +5,8 @@ using System.Linq;
 using System.Windows.Forms;
 using app2.contextContr;
 using app2.dataManipulation;
+using app_odmerovaFullFR.customGui;
+using app_odmerovaFullFR.dataManipulation.workerThreads;
 using storageUtils.Properties;
 
 namespace app2
@@ -24,6 +26,7 @@ namespace app2
         Button emailBT;
         MenuItem emailMI;
         ListView currentList;
+        MultiExportThread exportThread = new MultiExportThread();
 
         public MainPanel()
         {
@@ -39,14 +42,16 @@ namespace app2
             downBT = addButton(AppContext.IMG_GO_DOWN, AppContext.DOWN_BT, (s, e) => ControllContext.InstanceCC.filterItem_Clicked(currentList, e));
             recordBT = addButton(AppContext.IMG_RECORD, AppContext.RECORD_BT, (s, e) => startReading());
             recordStopBT = addButton(AppContext.IMG_RECORD_STOP, AppContext.RECORD_STOP_BT, (s, e) => stopReading());
+            MyImageButton exportBT = addButton(AppContext.IMG_EXPORT, AppContext.EXPORT_BT, (s, e) => runExports());
             emailBT = new Button();
             emailBT.Text = "@";
             emailBT.Size = new Size(56, 56);
             emailBT.Enabled = false;
+            emailBT.Click += (s, e) => runExport(ControllContext.InstanceCC.EmailExport);
             buttonsPanel = new FlowLayoutPanel();
             buttonsPanel.Dock = DockStyle.Bottom;
             buttonsPanel.Height = 62;
-            buttonsPanel.Controls.AddRange(new Control[] { upBT, downBT, recordBT, recordStopBT, emailBT });
+            buttonsPanel.Controls.AddRange(new Control[] { upBT, downBT, recordBT, recordStopBT, exportBT, emailBT });
 
             bottomInfoLB = new Label();
             bottomInfoLB.Dock = DockStyle.Bottom;
@@ -75,11 +80,19 @@ namespace app2
                 ControllContext.InstanceCC.Properties.setProperty(AppContext.CODE_SHORT_CMD_ON, shortCmdMI.Checked ? "1" : "0");
             };
             AppContext.InstanceAC.ShortCmdOn = shortCmdMI;
-            MenuItem encryptionOffMI = new MenuItem("Export without encryption");
+            MenuItem encryptionOffMI = new MenuItem(LangTags.PermitDecryptedFileExport);
+            encryptionOffMI.Enabled = false;
             encryptionOffMI.Click += (s, e) => encryptionOffMI.Checked = !encryptionOffMI.Checked;
             AppContext.InstanceAC.TurnEncryptionOffByMeasure = encryptionOffMI;
-            emailMI = new MenuItem(LangTags.ExportDataOverEmail);
+            emailMI = new MenuItem(LangTags.ExportDataOverEmail, (s, e) => runExport(ControllContext.InstanceCC.EmailExport));
             emailMI.Enabled = false;
+            MenuItem exportMI = new MenuItem(LangTags.ExportDataType);
+            foreach (AppContext.ExportSettingItem item in AppContext.InstanceAC.ExportIconSettingsList)
+            {
+                exportMI.MenuItems.Add(new MenuItem(item.Message, (s, e) => runExport(item)));
+            }
+            exportMI.MenuItems.Add(new MenuItem(LangTags.ExportDataIconSetting, (s, e) => new SetExportTypePanel(AppContext.InstanceAC.ExportIconSettingsList).ShowDialog(this)));
+            exportMI.MenuItems.Add(new MenuItem(LangTags.DeleteOldData, (s, e) => deleteOldData()));
             AppContext.InstanceAC.EmailGuiElements[0] = emailBT;
             AppContext.InstanceAC.EmailGuiElements[1] = emailMI;
             MenuItem serviceMI = new MenuItem(LangTags.ServiceCmds);
@@ -96,7 +109,7 @@ namespace app2
                 new MenuItem(LangTags.ErrorValuesSetting, (s, e) => showSettings()),
                 new MenuItem(LangTags.PortDetection, (s, e) => AdapterCheck.InstanceAC.detectAdapter(listPanel)),
                 new MenuItem(LangTags.AvailableComPorts, (s, e) => ControllContext.InstanceCC.checkComPorts()),
-                emailMI, shortCmdMI, encryptionOffMI,
+                exportMI, emailMI, shortCmdMI, encryptionOffMI,
                 new MenuItem(LangTags.Close, (s, e) => Close()) });
             mainMenu.MenuItems.Add(menu);
             this.Menu = mainMenu;
@@ -309,6 +322,30 @@ namespace app2
             settings.ShowDialog(this);
         }
 
+        /// <summary>Runs the exports chosen for the EXPORT button one after another.</summary>
+        void runExports()
+        {
+            System.Collections.Generic.List<AppContext.ExportSettingItem> chosen = AppContext.InstanceAC.ExportIconSettingsList.Where(i => i.isOn()).ToList();
+            if (chosen.Count > 0)
+            {
+                exportThread.launchMultipleExports(chosen, this, new StateHolderMy { TotalJobs = chosen.Count });
+            }
+        }
+
+        void runExport(AppContext.ExportSettingItem item)
+        {
+            exportThread.launchSingleExport(item, this, new StateHolderMy { TotalJobs = 1 });
+        }
+
+        void deleteOldData()
+        {
+            if (MessageBox.Show(LangTags.ThisActionDeletesDataOlder30Months, LangTags.DeleteOldData, MessageBoxButtons.YesNo,
+                MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+            {
+                infoWindowAdd(LangTags.DeleteOldData + ": " + (FileUtils.clearSavedData() ? AppContext.STRING_OK : AppContext.STRING_FAIL));
+            }
+        }
+
         public void updateMy(StateHolderMy info)
         {
             infoWindowSet(info.Message + ": " + info.CurrentCount + "/" + info.TotalCount);
@@ -318,6 +355,7 @@ namespace app2
         {
             AppContext.InstanceAC.LastExportReport = info.Report;
             infoWindowAdd(info.Report);
+            ControllContext.InstanceCC.displayCurrent();
         }
     }
 }

@@ -106,13 +106,13 @@ namespace app2.contextContr
         {
             get
             {
-                return "RED4WM010; C.1; " + LangTags.FactoryNumber + "; 1.8.0; " + LangTags.Consumption + "; C.44; " + LangTags.ReadingDate + "; C.43; C.3.8; " + LangTags.TotalTimeSensorRemoved + "; " + LangTags.TotalTimeReading + "; C.3.9; " + LangTags.TotalTimeMagneticFieldInfluence +
-                    " :RED4WM050; C.1; " + LangTags.FactoryNumber + "; 1.8.0; " + LangTags.Consumption + "; C.44; " + LangTags.ReadingDate + "; C.43; C.3.8; " + LangTags.TotalTimeSensorRemoved + "; " + LangTags.TotalTimeReading + "; C.3.9; " + LangTags.TotalTimeMagneticFieldInfluence +
+                return "RED4WM010; C.1; " + LangTags.FactoryNumber + "; 1.8.0; " + LangTags.Consumption + "; C.44; " + LangTags.ReadingDate + "; C.43; " + LangTags.TotalTimeReading + "; C.3.8; " + LangTags.TotalTimeSensorRemoved + "; C.3.9; " + LangTags.TotalTimeMagneticFieldInfluence +
+                    " :RED4WM050; C.1; " + LangTags.FactoryNumber + "; 1.8.0; " + LangTags.Consumption + "; C.44; " + LangTags.ReadingDate + "; C.43; " + LangTags.TotalTimeReading + "; C.3.8; " + LangTags.TotalTimeSensorRemoved + "; C.3.9; " + LangTags.TotalTimeMagneticFieldInfluence +
                     " :VIP4RTN010; 0.2.1; " + LangTags.FactoryNumber + "; 6.8.5; " + LangTags.CurrentReading +
                     " :RED4RITN050.c10_001; C.1; " + LangTags.FactoryNumber + "; 6.8.5; " + LangTags.CurrentReadingWarm + "; C.44; " + LangTags.ReadingDate + "; C.43; " + LangTags.ReadingTime +
                     " :RED4RITN050.c11_001; C.1; " + LangTags.FactoryNumber + "; 6.8.5; " + LangTags.CurrentReadingWarm + "; C.44; " + LangTags.ReadingDate + "; C.43; " + LangTags.ReadingTime +
-                    " :EFL4WM020.v20_001; C.1; " + LangTags.FactoryNumber + "; 1.8.0; " + LangTags.Consumption + "; C.44; " + LangTags.ReadingDate + "; C.43; C.3.8; " + LangTags.TotalTimeSensorRemoved + "; " + LangTags.TotalTimeReading + "; C.3.9; " + LangTags.TotalTimeMagneticFieldInfluence +
-                    " :ECM4WM020.v20_001; C.1; " + LangTags.FactoryNumber + "; 1.8.0; " + LangTags.Consumption + "; C.44; " + LangTags.ReadingDate + "; C.43; C.3.8; " + LangTags.TotalTimeSensorRemoved + "; " + LangTags.TotalTimeReading + "; C.3.9; " + LangTags.TotalTimeMagneticFieldInfluence +
+                    " :EFL4WM020.v20_001; C.1; " + LangTags.FactoryNumber + "; 1.8.0; " + LangTags.Consumption + "; C.44; " + LangTags.ReadingDate + "; C.43; " + LangTags.TotalTimeReading + "; C.3.8; " + LangTags.TotalTimeSensorRemoved + "; C.3.9; " + LangTags.TotalTimeMagneticFieldInfluence +
+                    " :ECM4WM020.v20_001; C.1; " + LangTags.FactoryNumber + "; 1.8.0; " + LangTags.Consumption + "; C.44; " + LangTags.ReadingDate + "; C.43; " + LangTags.TotalTimeReading + "; C.3.8; " + LangTags.TotalTimeSensorRemoved + "; C.3.9; " + LangTags.TotalTimeMagneticFieldInfluence +
                     " :VIP4IC004.v10_001; C.1; " + LangTags.FactoryNumber + "; C.44; " + LangTags.ReadingDate + "; C.43; " + LangTags.TotalTimeSensorRemoved;
             }
         }

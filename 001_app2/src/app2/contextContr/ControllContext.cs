@@ -168,6 +168,52 @@ namespace app2.contextContr
 				ac.DeviceCommandMappingD[dev[0]] = dev.Skip(1).Select(c => c.Equals("setim") ? RedasMeter.eCommand.settim
 					: (RedasMeter.eCommand)Enum.Parse(typeof(RedasMeter.eCommand), c)).ToArray();
 			}
+			initExports();
+		}
+
+		/// <summary>
+		/// The exports, each writing into the export folder; the ones chosen for the EXPORT
+		/// button are marked in exportsForIcon.
+		/// </summary>
+		void initExports()
+		{
+			string chosen = Properties.getProperty(AppContext.CODE_EXPORTS_FOR_ICON, AppContext.DEFULT_EXPORTS_FOR_ICON);
+			ListMyToString<AppContext.ExportSettingItem> items = new ListMyToString<AppContext.ExportSettingItem>(7);
+			items.Add(exportItem(LangTags.AllReadings, AppContext.SAY_SIMPLE_EXPORT_OK,
+				sh => FileUtils.measuresSimpleToSingleFile(AllDevicesDMO_HT, MeasureStatus.Error_dev, null, AppContext.STORAGE_FILE_ALL_MEASURES_COMPLETE, sh)));
+			items.Add(exportItem(LangTags.NewReadings, AppContext.SAY_SIMPLE_EXPORT_OK,
+				sh => FileUtils.measuresSimpleToSingleFile(AllDevicesDMO_HT, MeasureStatus.Exported, null, AppContext.STORAGE_FILE_NEW_MEASURES, sh)));
+			items.Add(exportItem(LangTags.AllReadings + " (" + LangTags.DeviceType + ")", AppContext.SAY_EXPORT_ALL_OK,
+				sh => FileUtils.measuresSimpleToMultipleFile(AllDevicesDMO_HT, MeasureStatus.Error_dev, null, AppContext.STORAGE_FILE_ALL_MEASURES_COMPLETE, sh)));
+			items.Add(exportItem(LangTags.LoadDataFileAndReducedExport, AppContext.SAY_SIMPLE_EXPORT_OK,
+				sh => FileUtils.reducedMeasureToSingleFile(AllDevicesDMO_HT, AllAddrMO_HT)));
+			items.Add(exportItem(LangTags.ExportServiceData, AppContext.SAY_EXPORT_SERVICE_OK,
+				sh => FileUtils.measuresServiceToSingleFile(AllDevicesDMO_HT, AppContext.STORAGE_FILE_ALL_SERVICE)));
+			items.Add(exportItem(LangTags.ExportDataForManageApp, AppContext.SAY_EXPORT_MANAGE_APP_OK,
+				sh => FileUtils.exportBinaryManageApp(AllDevicesDMO_HT, AllAddrMO_HT, sh)));
+			items.Add(exportItem(LangTags.ExportDataForAnalysis, AppContext.SAY_COMPLEX_EXPORT_OK, sh => FileUtils.CompleteDataForAnalysisToZip()));
+			for (int i = 0; i < items.Count; i++)
+			{
+				items[i].getCheckBox().Checked = i < chosen.Length && chosen[i] == '1';
+			}
+			AppContext.InstanceAC.ExportIconSettingsList = items;
+			EmailExport = exportItem(LangTags.ExportDataOverEmail, AppContext.SAY_EXPORTOVEREMAIL_ALL_OK,
+				sh => FileUtils.measuresSimpleToZippedFileEmail(AllDevicesDMO_HT, MeasureStatus.Error_dev, null, AppContext.STORAGE_FILE_ALL_MEASURES_COMPLETE, sh));
+		}
+
+		public AppContext.ExportSettingItem EmailExport { get; private set; }
+
+		/// <summary>An export whose outcome is added to the run's report.</summary>
+		static AppContext.ExportSettingItem exportItem(string message, string okText, Func<StateHolderMy, bool> export)
+		{
+			return new AppContext.ExportSettingItem(sh =>
+			{
+				string before = sh.Report;
+				sh.Report = null;
+				bool ok = export(sh);
+				sh.Report = (before == null ? "" : before + "\r\n") + (ok ? okText : AppContext.SAY_EXPORT_FAIL) + (sh.Report == null ? "" : " " + sh.Report);
+				return ok;
+			}, message, false);
 		}
 
 		AppContext.SettingsData readSetting(float[] limits, string key)
@@ -541,17 +587,9 @@ namespace app2.contextContr
 			{
 				return;
 			}
-			if (result)
+			if (result && dmo.MeasureStatus > MeasureStatus.ErrUserManipValueOK)
 			{
-				dmo.remFromFailCmdD(command);
-				if (dmo.MeasureStatus > MeasureStatus.ErrUserManipValueOK)
-				{
-					dmo.MeasureStatus = MeasureStatus.ServiceCmdOK;
-				}
-			}
-			else
-			{
-				dmo.addToFailCmdD(command, DateTime.Now);
+				dmo.MeasureStatus = MeasureStatus.ServiceCmdOK;
 			}
 			addToInfoWindow(dmo.DeviceID + ": " + command + " - " + (result ? LangTags.CommandWasSuccessfulyDone : LangTags.CommunicationWasNotSuccessful));
 			FileUtils.storeMeasure(dmo, MainPanel);
