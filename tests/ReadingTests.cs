@@ -114,7 +114,8 @@ namespace tests
             AdapterCheck.InstanceAC.initServiceCmd(RedasMeter.eCommand.TIME_SET, new Panel { Parent = ControllContext.InstanceCC.MainPanel }, TestApp.Addresses("10000001", "10000002"));
             TestApp.WaitForRun();
             Assert.Equal(MeasureStatus.ServiceCmdOK, TestApp.Device("10000001").MeasureStatus);
-            Assert.True(TestApp.Device("10000002").didFailCmd(RedasMeter.eCommand.TIME_SET));
+            Assert.Equal(MeasureStatus.NotMeasured, TestApp.Device("10000002").MeasureStatus);
+            Assert.Contains("10000002: TIME_SET - " + storageUtils.Properties.LangTags.CommunicationWasNotSuccessful, TestApp.InfoWindow());
         }
     }
 }
