@@ -118,8 +118,7 @@ namespace app2.contextContr
         }
 
         /// <summary>
-        /// If fi is missing and copyFile succeeds, reads and later writes use workingDirFI.
-        /// Otherwise fi is kept.
+        /// If fi is missing, it is made as a copy of workingDirFI; reads and writes use fi.
         /// </summary>
         private void setSource(FileInfo fi, FileInfo workingDirFI) {            
             if (fi.Exists)
@@ -129,7 +128,7 @@ namespace app2.contextContr
             else 
             {
                 if (FileUtilsLib.copyFile(workingDirFI, fi)) {                    
-                    this.sourceFI = workingDirFI;
+                    this.sourceFI = fi;
                 } else {                    
                     this.sourceFI = fi;
                 }
