@@ -26,8 +26,10 @@ namespace updateConfigFile {
 		public override void Install(System.Collections.IDictionary stateSaver) {
 			base.Install(stateSaver);
 			char fs = Path.DirectorySeparatorChar;
-			String newDir = new FileInfo(Context.Parameters["assemblyPath"]).Directory.Parent.FullName;
-			String installedDir = new FileInfo(Context.Parameters["assemblyPath"]).Directory.FullName;
+			// Mono's installutil hands in no Context: the assembly's own place is used then.
+			String assemblyPath = Context == null ? GetType().Assembly.Location : Context.Parameters["assemblyPath"];
+			String newDir = new FileInfo(assemblyPath).Directory.Parent.FullName;
+			String installedDir = new FileInfo(assemblyPath).Directory.FullName;
 			FileInfo newsfi = new FileInfo(newDir + fs + "measureAppCfg.xml");
 			FileInfo intsfi = new FileInfo(installedDir + fs + "measureAppCfg.xml");
 			loadProperties(newsfi, intsfi);
