@@ -91,6 +91,10 @@ namespace app2
             {
                 exportMI.MenuItems.Add(new MenuItem(item.Message, (s, e) => runExport(item)));
             }
+            MenuItem hideUnitsMI = new MenuItem(LangTags.NotDisplayUnitsInExportedData);
+            hideUnitsMI.Checked = AppContext.InstanceAC.HideUnitsInExport;
+            hideUnitsMI.Click += (s, e) => AppContext.InstanceAC.HideUnitsInExport = hideUnitsMI.Checked = !hideUnitsMI.Checked;
+            exportMI.MenuItems.Add(hideUnitsMI);
             exportMI.MenuItems.Add(new MenuItem(LangTags.ExportDataIconSetting, (s, e) => new SetExportTypePanel(AppContext.InstanceAC.ExportIconSettingsList).ShowDialog(this)));
             exportMI.MenuItems.Add(new MenuItem(LangTags.DeleteOldData, (s, e) => deleteOldData()));
             AppContext.InstanceAC.EmailGuiElements[0] = emailBT;

@@ -152,6 +152,7 @@ namespace app2.contextContr
 			ac.SettingTimeMaxSet.getClrmxObject().setBool(Properties.getProperty(AppContext.CODE_CLRMX).Equals("1"));
 			ac.SettingTimeMaxSet.getTmoutObject().setBool(Properties.getProperty(AppContext.CODE_TMOUT).Equals("1"));
 			ac.SettingTimeMaxSet.getClrRemRitnObject().setBool(Properties.getProperty(AppContext.CODE_CLRREMRITN).Equals("1"));
+			ac.HideUnitsInExport = Properties.getProperty(AppContext.CODE_HIDE_UNITS_IN_EXPORT).Equals("1");
 
 			ac.DeviceCodesD = new Dictionary<string, string[]>();
 			foreach (string[] dev in splitCodes(AppContext.COMPLETE_MEASURE_CODES))
@@ -756,7 +757,7 @@ namespace app2.contextContr
 			AppContext ac = AppContext.InstanceAC;
 			if (ac.StateCurrent > StateScreen.StreetNames && ac.StateCurrent <= StateScreen.MeasureDetail)
 			{
-				ac.StateCurrent = ac.StateCurrent == StateScreen.MeasureDevices ? StateScreen.FlatNumbers : ac.StateCurrent - 1;
+				ac.StateCurrent = ac.StateCurrent - 1;
 				displayCurrent();
 			}
 		}
