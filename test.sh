@@ -4,7 +4,7 @@ set -e
 cd "$(dirname "$0")"
 dotnet build measureApp.slnx
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-export HOME="$(mktemp -d)" MONO_IOMAP=all
+export HOME="$(mktemp -d)"
 set +e
 xvfb-run -a -s "-screen 0 1024x768x24" mono "$runner" tests/bin/Debug/net48/tests.dll -xml "$HOME/results.xml"
 rc=$?
