@@ -15,7 +15,6 @@ namespace app2.contextContr
         public string Message { get { lock (locker) return message; } set { lock (locker) message = value; } }
         public int TotalCount { get { lock (locker) return totalCount; } set { lock (locker) totalCount = value; } }
         public int CurrentCount { get { lock (locker) return currentCount; } set { lock (locker) currentCount = value; } }
-        public int ExportedCount { get { lock (locker) return exportedCount; } }
         public int CurrentJob { get { lock (locker) return currentJob; } set { lock (locker) currentJob = value; } }
         public int TotalJobs { get { lock (locker) return totalJobs; } set { lock (locker) totalJobs = value; } }
         public bool IsAllDone { get { lock (locker) return isAllDone; } set { lock (locker) isAllDone = value; } }
