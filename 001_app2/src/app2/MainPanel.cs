@@ -21,10 +21,8 @@ namespace app2
         Panel buttonsPanel;
         Label bottomInfoLB;
         TextBox infoTB;
-        MainMenu mainMenu;
         MyImageButton upBT, downBT, recordBT, recordStopBT;
         Button emailBT;
-        MenuItem emailMI;
         ListView currentList;
         MultiExportThread exportThread = new MultiExportThread();
 
@@ -70,7 +68,7 @@ namespace app2
             this.Controls.Add(bottomInfoLB);
             this.Controls.Add(infoTB);
 
-            mainMenu = new MainMenu();
+            MainMenu mainMenu = new MainMenu();
             MenuItem menu = new MenuItem(LangTags.Menu);
             MenuItem shortCmdMI = new MenuItem("Short commands");
             shortCmdMI.Checked = ControllContext.InstanceCC.Properties.getProperty(AppContext.CODE_SHORT_CMD_ON).Equals("1");
@@ -84,7 +82,7 @@ namespace app2
             encryptionOffMI.Enabled = false;
             encryptionOffMI.Click += (s, e) => encryptionOffMI.Checked = !encryptionOffMI.Checked;
             AppContext.InstanceAC.TurnEncryptionOffByMeasure = encryptionOffMI;
-            emailMI = new MenuItem(LangTags.ExportDataOverEmail, (s, e) => runExport(ControllContext.InstanceCC.EmailExport));
+            MenuItem emailMI = new MenuItem(LangTags.ExportDataOverEmail, (s, e) => runExport(ControllContext.InstanceCC.EmailExport));
             emailMI.Enabled = false;
             MenuItem exportMI = new MenuItem(LangTags.ExportDataType);
             foreach (AppContext.ExportSettingItem item in AppContext.InstanceAC.ExportIconSettingsList)
