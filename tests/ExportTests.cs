@@ -80,13 +80,16 @@ namespace tests
         }
 
         [Fact]
-        public void ReducedExportListsTheReducedCodesPerFlat()
+        public void ReducedExportListsTheReducedCodesPerFlatAndUnknownTypesManualReadings()
         {
-            ReadThree("ExpReduced");
+            ReadThree("ExpReduced", TestApp.LIST.Replace("\"RED4WM010\"/></subject>", "\"SV\"/></subject>"));
+            ControllContext.InstanceCC.saveManualMeasure("10000004", new Dictionary<string, string> { { "X.Y.Z", "7.5" } });
             Assert.True(Run(3, new StateHolderMy()));
             string reduced = Decrypt(Files("ExpReduced_redukovana_*.bin").Single());
             Assert.Contains("RED4WM010 ; 10000001 ; 000012.3*m3 ; 05.03.24 ; 01 14:07:09 ; 00:00:00 ; 00:00:00 ; ", reduced);
             Assert.Contains("VIP4RTN010 ; 20000003 ; 00000245 ; ", reduced);
+            Assert.Contains("?????(typ) ; ", reduced);
+            Assert.Contains("????? ; 10000004 ; 7.5 ; ", reduced);
         }
 
         [Fact]

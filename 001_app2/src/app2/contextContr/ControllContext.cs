@@ -160,6 +160,7 @@ namespace app2.contextContr
 				ac.DeviceCodesD[dev[0]] = dev.Skip(1).ToArray();
 			}
 			ac.DeviceReducedCodesD = pairCodes(AppContext.EXPORT_REDUCED_CODES);
+			ac.DeviceReducedCodesD[AppContext.DEVICE_TYPE_UNKNOWN] = null;
 			ac.ManualMeasureCodesD = pairCodes(AppContext.MANUAL_MEASURE_CODES);
 			ac.ErrMeasureCodesD = pairCodes(AppContext.ERR_MEASURE_CODES);
 			ac.MainValuesCodesD = pairCodes(AppContext.MAIN_VALUES_CODES);
@@ -675,7 +676,7 @@ namespace app2.contextContr
 		{
 			DeviceMO dmo = (DeviceMO)AllDevicesDMO_HT[deviceID];
 			dmo.MeasureValues = values;
-			dmo.DeviceType = getType(dmo);
+			dmo.DeviceType = getIfModifiedID(getType(dmo), AppContext.InstanceAC.ManualMeasureCodesD) ?? AppContext.DEVICE_TYPE_UNKNOWN;
 			dmo.DateTimeO = DateTime.Now;
 			dmo.Measured = AppContext.MEASURE_STATE;
 			dmo.MeasureStatus = MeasureStatus.Manual;
