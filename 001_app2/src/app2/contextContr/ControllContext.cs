@@ -133,10 +133,12 @@ namespace app2.contextContr
 
 		/// <summary>
 		/// Reads measureAppCfg.xml (the one in the folder above the program's, made from the one
-		/// beside the program when missing) into AppContext, and fills the code tables.
+		/// beside the program when missing) into AppContext, and fills the code tables; makes the
+		/// storage folders first.
 		/// </summary>
 		public void initControllContext()
 		{
+			FileUtilsLib.prepareCompleteStructure();
 			DirectoryInfo exeDir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
 			Properties = new AppProperties(new FileInfo(Path.Combine(exeDir.Parent.FullName, CONFIG_FILE)),
 				new FileInfo(Path.Combine(exeDir.FullName, CONFIG_FILE)));
