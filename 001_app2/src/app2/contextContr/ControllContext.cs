@@ -669,8 +669,13 @@ namespace app2.contextContr
 				MessageBox.Show(LangTags.NotPossibleManuallyReadAlreadyReadOrExportedDevice);
 				return null;
 			}
-			Dictionary<string, string[][]> codes = AppContext.InstanceAC.ManualMeasureCodesD;
-			return codes[getIfModifiedID(getType(dmo), codes) ?? AppContext.DEVICE_TYPE_UNKNOWN];
+			return AppContext.InstanceAC.ManualMeasureCodesD[manualCodesKey(dmo)];
+		}
+
+		/// <summary>The type a device's manual codes are kept under; "?????" for a type not known.</summary>
+		string manualCodesKey(DeviceMO dmo)
+		{
+			return getIfModifiedID(getType(dmo), AppContext.InstanceAC.ManualMeasureCodesD) ?? AppContext.DEVICE_TYPE_UNKNOWN;
 		}
 
 		/// <summary>Stores typed values on the device as a manual reading, checked and stored like a read one.</summary>
@@ -678,7 +683,7 @@ namespace app2.contextContr
 		{
 			DeviceMO dmo = (DeviceMO)AllDevicesDMO_HT[deviceID];
 			dmo.MeasureValues = values;
-			dmo.DeviceType = getIfModifiedID(getType(dmo), AppContext.InstanceAC.ManualMeasureCodesD) ?? AppContext.DEVICE_TYPE_UNKNOWN;
+			dmo.DeviceType = manualCodesKey(dmo);
 			dmo.DateTimeO = DateTime.Now;
 			dmo.Measured = AppContext.MEASURE_STATE;
 			dmo.MeasureStatus = MeasureStatus.Manual;
