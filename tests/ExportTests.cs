@@ -70,6 +70,7 @@ namespace tests
         public void ReadingsGoToOneFilePerDeviceTypeWithoutUnitsWhenAsked()
         {
             ReadThree("ExpTypes");
+            ControllContext.InstanceCC.setPerformedMeasure(Water("10000004", "000001.0*m3"), "SV4XX001", null, "00ABCD04");
             AppContext.InstanceAC.HideUnitsInExport = true;
             Assert.True(Run(2, new StateHolderMy()));
             AppContext.InstanceAC.HideUnitsInExport = false;
@@ -77,6 +78,9 @@ namespace tests
             Assert.Contains(" ; 000033.1 ; ", water);
             Assert.DoesNotContain("20000003", water);
             Assert.Contains("00000245", Decrypt(Files("ExpTypes_VIP4RTN010_*.bin").Single()));
+            Assert.Contains(" ; 10000004 ; ????? ; ", Decrypt(Files("ExpTypes_SV4XX001_*.bin").Single()));
+            Assert.Equal("SV4XX001", TestApp.Device("10000004").DeviceType);
+            Assert.Contains("C.8.12", AppContext.InstanceAC.DeviceCodesD["VIP4IC004.v10_001"]);
         }
 
         [Fact]
@@ -84,10 +88,17 @@ namespace tests
         {
             ReadThree("ExpReduced", TestApp.LIST.Replace("\"RED4WM010\"/></subject>", "\"SV\"/></subject>"));
             ControllContext.InstanceCC.saveManualMeasure("10000004", new Dictionary<string, string> { { "X.Y.Z", "7.5" } });
+            ControllContext.InstanceCC.saveManualMeasure("10000002", new Dictionary<string, string> { { "1.8.0", "4.5" } });
+            ControllContext.InstanceCC.setPerformedMeasure(new Dictionary<string, string> { { "F.F", "00" }, { "0.2.1", "20000003" }, { "6.8.5", "00000245" } }, "VIP4RTN010.v20_004", null, "00ABCD03");
             Assert.True(Run(3, new StateHolderMy()));
             string reduced = Decrypt(Files("ExpReduced_redukovana_*.bin").Single());
             Assert.Contains("RED4WM010 ; 10000001 ; 000012.3*m3 ; 05.03.24 ; 01 14:07:09 ; 00:00:00 ; 00:00:00 ; ", reduced);
-            Assert.Contains("VIP4RTN010 ; 20000003 ; 00000245 ; ", reduced);
+            Assert.Contains("RED4WM010 ;  ; 4.5 ;  ;  ;  ;  ; ", reduced);
+            Assert.Contains("VIP4RTN010.v20_004 ; 20000003 ; 00000245 ; ", reduced);
+            foreach (string name in new[] { "Jan ; Novak ; ", "Eva ; Mala ; ", " ; Cerny ; " })
+            {
+                Assert.Single(reduced.Split(new[] { name }, StringSplitOptions.None).Skip(1));
+            }
             Assert.Contains("?????(typ) ; ", reduced);
             Assert.Contains("????? ; 10000004 ; 7.5 ; ", reduced);
         }
@@ -96,6 +107,7 @@ namespace tests
         public void ServiceExportDescribesFailedCommands()
         {
             ReadThree("ExpService");
+            ControllContext.InstanceCC.serviceCmdResult(new ArrayList { AppContext.InstanceAC.ParamClrmx }, "00ABCD01", AppContext.InstanceAC.ParamClrmx.command, true);
             ControllContext.InstanceCC.serviceCmdResult(new ArrayList { AppContext.InstanceAC.ParamClrmx }, "00ABCD01", AppContext.InstanceAC.ParamClrmx.command, false);
             Assert.True(Run(4, new StateHolderMy()));
             string service = Decrypt(Files("ExpService_servisni_*.bin").Single());
@@ -135,6 +147,13 @@ namespace tests
                 Assert.Contains("data/ml/ExpZip_ml.xml", names);
                 Assert.Contains(names, n => n.StartsWith("data/measures/ExpZip_ml_"));
             }
+
+            string outside = Path.Combine(Path.GetTempPath(), "ExpZipOut.xml");
+            File.WriteAllText(outside, TestApp.LIST);
+            TestApp.Login(outside, "");
+            Assert.True(Run(6, new StateHolderMy()));
+            Assert.True(TestApp.Pump(() => TestApp.InfoWindow().StartsWith(LangTags.SavingDataFailed), 10000));
+            File.Delete(outside);
         }
 
         [Fact]
@@ -174,6 +193,16 @@ namespace tests
             string[] report = AppContext.InstanceAC.LastExportReport.Split(new[] { "\r\n" }, StringSplitOptions.None);
             Assert.StartsWith(AppContext.SAY_SIMPLE_EXPORT_OK, report[0]);
             Assert.Equal(AppContext.SAY_EXPORT_SERVICE_OK, report[1]);
+
+            MultiExportThread single = new MultiExportThread();
+            for (int i = 0; i < 2; i++)
+            {
+                AppContext.InstanceAC.LastExportReport = null;
+                single.launchSingleExport(new AppContext.ExportSettingItem(sh => { System.Threading.Thread.Sleep(300); return items[0].getExportDelegate()(sh); }, "single", true),
+                    ControllContext.InstanceCC.MainPanel, new StateHolderMy { TotalJobs = 1 });
+                Assert.True(TestApp.Pump(() => AppContext.InstanceAC.LastExportReport != null, 10000));
+                Assert.StartsWith(AppContext.SAY_SIMPLE_EXPORT_OK, AppContext.InstanceAC.LastExportReport);
+            }
 
             AppContext.InstanceAC.ExportIconSettingsList = items;
             ControllContext.InstanceCC.initControllContext();

@@ -45,6 +45,7 @@ namespace tests
             smtp = new TestSmtp();
             Assert.True(EmailSend.Instance.sendTestEmail(EmailInfoXML.parseEmailInfoElm(EmailDoc(smtp.Port), null)));
             Assert.Contains("Subject: Odecty - test email", smtp.Data);
+            Assert.False(EmailSend.Instance.sendEmail(new byte[] { 80, 75, 5, 6 }));
         }
 
         [Fact]
@@ -99,6 +100,12 @@ namespace tests
                 FileInfo bytes = new FileInfo(Path.Combine(root, "b.bin"));
                 Assert.True(FileUtilsLib.storeBytes(bytes, new byte[] { 0, 255 }));
                 Assert.Equal(new byte[] { 0, 255 }, FileUtilsLib.loadBytes(bytes));
+                Assert.True(FileUtilsLib.addToImport("a;"));
+                Assert.True(FileUtilsLib.addToImport("b;"));
+                using (StreamReader imported = FileUtilsLib.loadImportedData(null))
+                {
+                    Assert.Equal("a;b;", imported.ReadToEnd());
+                }
 
                 FileUtilsLib.setWorkingHomeDir(Path.Combine(root, "vipa", "app2.exe"));
                 Assert.Equal(Path.Combine(root, "vipa"), FileUtilsContext.CurrentWorkingFolder);

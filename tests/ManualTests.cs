@@ -50,6 +50,9 @@ namespace tests
             AppContext.InstanceAC.SettingBackFlow.ActualVal = 20000;
             Assert.Equal(AppContext.InstanceAC.SettingBackFlow.DefVal, AppContext.InstanceAC.SettingBackFlow.ActualVal);
             AppContext.InstanceAC.SettingTimeMaxSet.Clrmx = false;
+            Assert.True(ControllContext.InstanceCC.Properties.setProperty("default_ml_dir", "/data/R&D <1>"));
+            ControllContext.InstanceCC.initControllContext();
+            Assert.Equal("/data/R&D <1>", ControllContext.InstanceCC.Properties.getProperty("default_ml_dir"));
         }
     }
 }

@@ -21,6 +21,23 @@ namespace tests
         }
 
         [Fact]
+        public void AddressesWithoutAFlatOrAHouseNumberGetTheirOwnPlace()
+        {
+            TestApp.Login(TestApp.PlainList("Houses_ml.xml", @"<measure_list><measures city=""Brno"">
+<address town=""B1"" street=""Cejl"" no=""3""><device id=""1"" addrRF=""01"" type=""RED4WM010""/></address>
+<address town=""B1"" street=""Cejl"" no="""" flat_no=""7"" first_name=""Petr"" last_name=""Cerny""><device id=""2"" addrRF=""02"" type=""RED4WM010""/></address>
+<address town=""B1"" street=""Cejl"" no="""" flat_no=""8"" first_name=""Ana"" last_name=""Bila""><device id=""3"" addrRF=""03"" type=""RED4WM010""/></address>
+<address town=""B1"" street=""Masarykova"" no=""9""><device id=""4"" addrRF=""04"" type=""RED4WM010""/></address>
+</measures></measure_list>"), "");
+            System.Collections.Hashtable location = ControllContext.InstanceCC.AllDevicesLocationHT;
+            Assert.Equal("3", ((AddrMO)location["1"]).StreetNumber);
+            Assert.Equal("Masarykova", ((AddrMO)location["4"]).StreetName);
+            AddrMO cerny = (AddrMO)location["2"], bila = (AddrMO)location["3"];
+            Assert.True(bila.CompareTo(cerny) < 0 && cerny.CompareTo(bila) > 0 && cerny.CompareTo(cerny) == 0);
+            Assert.True(cerny.CompareTo((AddrMO)location["1"]) > 0);
+        }
+
+        [Fact]
         public void NavigationGoesDownToTheValuesAndBackUp()
         {
             TestApp.Login(TestApp.PlainList(), "");

@@ -109,7 +109,7 @@ namespace EmailUtilsMy
         /// Returns an empty string when every entry is present and both addresses parse. Otherwise
         /// it returns the concatenated names of the failing entries. Values are stored even when
         /// they fail, and an address that fails is stored as null. port and domain are not
-        /// validated, and neither is stored here.
+        /// validated; the port is stored, the domain is not.
         /// </summary>
         public string setAllData(string login, string pass, string smtpServer, short port, string domain, string msgFrom, string msgTo)
         {
@@ -120,6 +120,7 @@ namespace EmailUtilsMy
             this.validateValue(resultSB, pass, DestinationEmailInfo.STR_PASSWD);
             this.SmtpServer = smtpServer;
             this.validateValue(resultSB, smtpServer, DestinationEmailInfo.STR_SMTP_SERVER);
+            this.Port = port;
             this.SenderMA = this.validateEmailAddress(resultSB, msgFrom, DestinationEmailInfo.STR_SENDER);
             this.RecipientMA = this.validateEmailAddress(resultSB, msgTo, DestinationEmailInfo.STR_RECIPIENT);
 

@@ -29,8 +29,8 @@ namespace EmailUtilsMy
         public const String ATTR_MESSAGE_FILENAME = "fileName";
 
         /// <summary>
-        /// Missing entries are listed one per line with CRLF after each; MSG_MISSINGENTRIES, the
-        /// heading, is not used in this class.
+        /// Missing entries are listed one per line with CRLF after each, under the heading
+        /// MSG_MISSINGENTRIES.
         /// </summary>
         public const String MSG_MISSINGENTRIES_SEPARATOR = "\r\n";
         public const String MSG_MISSINGENTRIES = "Chybí následující údaje:";
@@ -43,10 +43,10 @@ namespace EmailUtilsMy
         public const String MSG_MISSINGENTRIES_RECIPIENT_FILENAME = "jméno souboru do kerého se zabalí data";
 
         /// <summary>
-        /// Returns a new settings object when exactly one emailInfo element exists; otherwise it
-        /// returns the passed-in object unchanged. With more than one emailInfo, senderInfo or
-        /// recipient element, a message box claims the first is used, but nothing is read from that
-        /// level down. The missing-entries list is built but never returned or shown.
+        /// Returns a new settings object when an emailInfo element exists; otherwise it returns the
+        /// passed-in object unchanged. With more than one emailInfo, senderInfo or recipient element,
+        /// a message box says the first is used, and the first is read. Entries missing from filled
+        /// settings are shown in a message box.
         /// </summary>
         public static DestinationEmailInfo parseEmailInfoElm(XmlDocument doc, DestinationEmailInfo destinationEmailInfo)
         {
@@ -62,8 +62,7 @@ namespace EmailUtilsMy
                 {
                     MessageBox.Show("Vícenásobná informace o emailu (bude použito pouze první info), kontaktujte podporu");
                 }
-                else
-                    if (nodes.Count > 0)
+                if (nodes.Count > 0)
                     {
                         elm = (XmlElement)nodes[0];
                         destinationEmailInfo = new DestinationEmailInfo();
@@ -86,8 +85,7 @@ namespace EmailUtilsMy
                             {
                                 MessageBox.Show("Definováno více odesilatelů. Toto není zatím podporováno a bude použit pouze první. Kontaktujte podporu");
                             }
-                            else
-                                if (nl.Count > 0)
+                            if (nl.Count > 0)
                                 {
                                     elm = (XmlElement)nl[0];
                                     if (String.IsNullOrEmpty(attrValue = elm.GetAttribute(EmailInfoXML.ATTR_SENDER_SMTP)))
@@ -146,8 +144,7 @@ namespace EmailUtilsMy
                                         {
                                             MessageBox.Show("Definováno více příjemců emailu s odečty. Toto není zatím podporováno a bude použit pouze první. Kontaktujte podporu");
                                         }
-                                        else
-                                            if (nl2.Count > 0)
+                                        if (nl2.Count > 0)
                                             {
                                                 elm = (XmlElement)nl2[0];
                                                 if (String.IsNullOrEmpty(attrValue = elm.GetAttribute(EmailInfoXML.ATTR_RECIPIENT_ADDRESS)))
@@ -177,6 +174,10 @@ namespace EmailUtilsMy
                                 }
                         }
                     }
+            }
+            if (missingEntrySb.Length > 0 && destinationEmailInfo.Filled)
+            {
+                MessageBox.Show(EmailInfoXML.MSG_MISSINGENTRIES + EmailInfoXML.MSG_MISSINGENTRIES_SEPARATOR + missingEntrySb.ToString());
             }
 
             return destinationEmailInfo;

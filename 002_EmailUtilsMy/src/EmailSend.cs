@@ -35,13 +35,12 @@ namespace EmailUtilsMy
         }
 
         /// <summary>
-        /// Always returns true, whatever the send result; it uses the stored destinationEmailInfo,
-        /// which nothing in this class assigns.
+        /// Sends to the stored destinationEmailInfo and returns the send result; false when no
+        /// destination is stored, as nothing in this class assigns one.
         /// </summary>
         public bool sendEmail(byte[] data)
         {
-            this.sendEmail(this.destinationEmailInfo, data);
-            return true;
+            return this.destinationEmailInfo != null && this.sendEmail(this.destinationEmailInfo, data);
         }
 
         /// <summary>

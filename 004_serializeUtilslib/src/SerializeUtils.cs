@@ -75,6 +75,8 @@ namespace serializeUtils_lib
         public static SerializeDataObject deserializeFromBytes(byte[] data)
         {
             var currentDomain = AppDomain.CurrentDomain;
+            // Removed first, so repeated calls keep one handler.
+            currentDomain.AssemblyResolve -= new ResolveEventHandler(OnAssemblyResolve);
             currentDomain.AssemblyResolve += new ResolveEventHandler(OnAssemblyResolve);
             SerializeDataObject returnObj;
             IFormatter formatter = new BinaryFormatter();

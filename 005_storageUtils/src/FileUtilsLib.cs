@@ -360,11 +360,13 @@ namespace storageUtils {
         public static bool storeBytes(FileInfo fi, byte[] data) {
             try {
                 // FileMode.Create truncates an existing file. Any exception, including a null data
-                // array, turns into a false result.
-                FileStream fs = new FileStream(fi.FullName, FileMode.Create);
-                fs.Write(data, 0, data.Length);
-                fs.Flush();
-                fs.Close();
+                // array, turns into a false result, and the file is closed.
+                using (FileStream fs = new FileStream(fi.FullName, FileMode.Create))
+                {
+                    fs.Write(data, 0, data.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 return true;
             } catch (IOException ) {
                 return false;
@@ -386,20 +388,20 @@ namespace storageUtils {
             try {
                 fs = fi.OpenRead();
                 byte[] b;
-                // Narrows the length to Int32, so a file of 2 GB or more gives a wrong or negative
-                // size. A negative size causes new byte[] to throw OverflowException, which is not
-                // caught here.
-                Int32 i= (Int32)(fs.Length);
+                // A file of 2 GB or more does not fit an array: the checked cast throws
+                // OverflowException, and null is returned.
+                Int32 i= checked((Int32)(fs.Length));
                 b = new byte[i];
-                // A single Read call is not guaranteed to fill the buffer, and the returned count
-                // is ignored. Trailing bytes may stay zero on a short read.
-                fs.Read(b,0,i);
+                // Read may return fewer bytes than asked, so it is repeated until the buffer is full.
+                for (int read = 0, n; read < i && (n = fs.Read(b, read, i - read)) > 0; read += n) { }
                 fs.Flush();
                 fs.Close();
                 return b;
             } catch (OutOfMemoryException) {
                 if ( fs!=null ) fs.Close();
             } catch (IOException) {
+                if ( fs!=null ) fs.Close();
+            } catch (OverflowException) {
                 if ( fs!=null ) fs.Close();
             }
             return null;
@@ -514,11 +516,10 @@ namespace storageUtils {
         /// <summary> Stores string in import file </summary>
         /// <param name="data"> the string</param>
         public static bool addToImport(string data) {
-			// Uses the same "imports.dat" path as prepareImporsDefaultFI. storeStringNewFile
-			// truncates the file, so each call replaces the previous import data instead of adding
-			// to it.
+			// Uses the same "imports.dat" path as prepareImporsDefaultFI; each call adds to the
+			// import data already there.
 			FileInfo fi = new FileInfo( prepareManageImported().FullName       + Path.DirectorySeparatorChar + "imports.dat");
-			return storeStringNewFile(fi, data);
+			return storeStringAppendFile(fi, data);
         }
 
         /// <summary> obtains stream reader for reading data </summary>
@@ -576,10 +577,8 @@ namespace storageUtils {
 
         /// <summary> Get string relative to current time</summary>
         private static string getTimeRecordLog(){
-            // The hh specifier gives a 12-hour clock with no AM/PM marker, so 09:05 and 21:05 on
-            // the same day both print as "09_05". For example, 14:30:07 on 3 March 2024 formats as
-            // "24_03_03__02_30_07__".
-            return String.Format("{0:yy_MM_dd__hh_mm_ss__}", DateTime.Now);
+            // A 24-hour clock: 14:30:07 on 3 March 2024 formats as "24_03_03__14_30_07__".
+            return String.Format("{0:yy_MM_dd__HH_mm_ss__}", DateTime.Now);
         }
 
        /// <summary> Sets globals paths to dirs and files for application runtime </summary>

@@ -16,6 +16,8 @@ namespace updateConfigFile {
 		private const string ROOT_ATTR = "version";
 		private const string PRES_VAL_ATTR = "pv";
 		private const string PRESERVE_VAL = "1";
+		// The program, run by any local user, reads and writes its settings; no more is granted.
+		private static readonly System.Security.Principal.SecurityIdentifier USERS = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.BuiltinUsersSid, null);
 		private int root_depth;
 		private XmlNodeList tempXnl;
 
@@ -37,12 +39,12 @@ namespace updateConfigFile {
 			String fileDestination0 = newDir + Path.DirectorySeparatorChar + "measureAppCfg.xml";
 			try {
 				FileSecurity fs2 = System.IO.File.GetAccessControl(fileDestination);
-				fs2.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
+				fs2.AddAccessRule(new FileSystemAccessRule(USERS, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow));
 				System.IO.File.SetAccessControl(fileDestination, fs2);
 			} catch (Exception ex) {}
 			try {
 				FileSecurity fs2 = System.IO.File.GetAccessControl(fileDestination0);
-				fs2.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
+				fs2.AddAccessRule(new FileSystemAccessRule(USERS, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow));
 				System.IO.File.SetAccessControl(fileDestination0, fs2);
 			} catch (Exception ex) {}
 		}
@@ -101,7 +103,10 @@ namespace updateConfigFile {
 					}
 					processXml(srcRoot, destRoot);
 				}
-			} catch (Exception ex) {}
+			} catch (Exception ex) {
+				// An unreadable version keeps the installed settings as they are.
+				return false;
+			}
 			return true;
 		}
 

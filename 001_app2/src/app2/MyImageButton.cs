@@ -54,6 +54,7 @@ namespace app2
                 b = new SolidBrush(Color.LightGray);
             }
             graphicsOffScreen.FillRectangle(b, this.ClientRectangle);
+            b.Dispose();
             int xB, yB;
             if (image != null)
             {
@@ -77,6 +78,7 @@ namespace app2
 
                 graphicsOffScreen.DrawImage(image, dirtyRect, 0, 0,
                 image.Width, image.Height, GraphicsUnit.Pixel, imageAttributes);
+                imageAttributes.Dispose();
 
 
             }
@@ -89,6 +91,9 @@ namespace app2
                 float y = 25;
                 StringFormat sf = new StringFormat();
                 graphicsOffScreen.DrawString(imageName, fnt, br, x, y, sf);
+                fnt.Dispose();
+                br.Dispose();
+                sf.Dispose();
 
             }
 
@@ -100,8 +105,12 @@ namespace app2
                 // client area.
                 dirtyRect.Width -= 1;
                 dirtyRect.Height -= 1;
-                graphicsOffScreen.DrawRectangle(new Pen(Color.Black), dirtyRect);
+                using (Pen pen = new Pen(Color.Black))
+                {
+                    graphicsOffScreen.DrawRectangle(pen, dirtyRect);
+                }
             }
+            graphicsOffScreen.Dispose();
 
             // The whole frame is copied to the screen in one step.
             e.Graphics.DrawImage(m_bmpOffscreen, 0, 0);
@@ -111,8 +120,10 @@ namespace app2
 
         Color BackgroundImageColor(Image image)
         {
-            Bitmap bitmap = new Bitmap(image);
-            return bitmap.GetPixel(0, 0);
+            using (Bitmap bitmap = new Bitmap(image))
+            {
+                return bitmap.GetPixel(0, 0);
+            }
         }
 
         protected override void OnMouseDown(MouseEventArgs e)

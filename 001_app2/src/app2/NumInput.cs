@@ -37,7 +37,8 @@ namespace app2
             this.sizeX = sizeX;
             this.sizeY = sizeY;
             this.spacing = spacing;
-            this.Bounds.Offset(10, 10);
+            this.Left += 10;
+            this.Top += 10;
             this.BackColor = Color.LightBlue;
             this.Click += new EventHandler(panelClicked);
 

@@ -40,10 +40,9 @@ namespace app2.contextContr
 
         public bool setProperty(string key, string value)
         {
-            // Rewrites the whole file on every call.
+            // Rewrites the whole file on every call; false when the key is empty or the file can't be written.
             bool isToSet = setPropertyNoUpdate(key, value);
-            update();
-            return isToSet;
+            return update() && isToSet;
         }
 
         public bool setPropertyNoUpdate(string key, string value)
@@ -82,9 +81,8 @@ namespace app2.contextContr
                 {
                     rw.WriteStartElement(k);
                     this.writeAttr(rw, k);
-                    // The value is written unescaped, so it must already be valid XML content.
-                    // Text containing < or & becomes markup.
-                    rw.WriteRaw(this.propertiesHT[k].ToString());
+                    // The value is escaped, so text such as a folder "R&D" reads back as it was.
+                    rw.WriteString(this.propertiesHT[k].ToString());
                     rw.WriteEndElement();
                 }
                 rw.WriteEndElement();

@@ -79,14 +79,14 @@ namespace app2.dataManipulation
             int itsNum = Utils.getPositiveIntFromStr(obj.StreetNumber);
 
 
-            // An address without a positive house number is sorted after the other one, even when
-            // both lack a number.
-            if(myNum<1)
+            // An address without a positive house number is sorted after one with a number; two
+            // without a number go on to the last name.
+            if(myNum<1 && itsNum>=1)
             {
                 return 1;
             }
 
-            if(itsNum<1)
+            if(itsNum<1 && myNum>=1)
             {
                 return -1;
             }
@@ -186,14 +186,13 @@ namespace app2.dataManipulation
                 for(int j = 0; j < valuesCounts; j++)
                 {
 
-                    // A failed pair, such as a duplicate code, is skipped; a read error from the
-                    // stream is hidden the same way.
+                    // A duplicate code is skipped; a read error from the stream goes to the caller.
                     try
                     {
                         String tempK = br.ReadString();
                         tempD.Add(tempK, br.ReadString());
                     }
-                    catch(Exception e)
+                    catch(ArgumentException e)
                     {
                     }
 

@@ -81,7 +81,7 @@ namespace app2.dataManipulation
                         encryptedData.Length);
 
             }
-            return System.Text.Encoding.UTF8.GetString(decryptedData, 0, decryptedData.Length).TrimEnd();
+            return System.Text.Encoding.UTF8.GetString(decryptedData, 0, decryptedData.Length).TrimEnd('\0');
         }
 
         public static byte[] getMD5Hash(string input)

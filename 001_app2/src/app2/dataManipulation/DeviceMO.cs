@@ -351,10 +351,10 @@ namespace app2.dataManipulation
             if (failCmdD == null)
             {
                 failCmdD = new Dictionary<RedasMeter.eCommand, object>();
-                if (failCmdD_past == null)
-                {
-                    failCmdD_past = new Dictionary<RedasMeter.eCommand, object>();
-                }
+            }
+            if (failCmdD_past == null)
+            {
+                failCmdD_past = new Dictionary<RedasMeter.eCommand, object>();
             }
             //nejdrive zapisu do past!!
             if (failCmdD_past.ContainsKey(redasCmd) == false)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
@@ -81,8 +82,8 @@ namespace app2.dataManipulation
             FileInfo fi2 = new FileInfo(FileUtilsLib.prepareMeasureDataMeasures().FullName + Path.DirectorySeparatorChar + getFileName() + "_txt_noId");
             try
             {
-                StreamWriter sw = fi2.CreateText();
-
+                using (StreamWriter sw = fi2.CreateText())
+                {
                 foreach (string key in d.Keys)
                 {
 
@@ -91,6 +92,7 @@ namespace app2.dataManipulation
 
                 }
                 sw.Close();
+                }
                 return true;
             }
             catch (IOException ex)
@@ -377,10 +379,12 @@ namespace app2.dataManipulation
 
             zipStream.PutNextEntry(new ZipEntry(AppContext.InstanceAC.LOGIN_USERNAME + fileTypeName + @"_" + string.Format("{0:dd_MM_yyyy_HH\\hmm\\mss\\s}.txt", System.DateTime.Now)));
            
-            // If building the text fails, this returns null and GetBytes throws
-            // ArgumentNullException. That exception escapes this method, and
-            // measuresSimpleToZippedFileEmail does not catch it.
+            // If building the text fails, no archive is made.
             string data = measuresSimpleToSingleFile(htDO, statusExport, statusExportSingleStatusesMatchL, stateHolderMy);
+            if (data == null)
+            {
+                return null;
+            }
             byte[] tempBA = System.Text.Encoding.UTF8.GetBytes(data);
 
             zipStream.Write(tempBA, 0, tempBA.Length);
@@ -410,10 +414,11 @@ namespace app2.dataManipulation
             {
                 // The file is created, and truncated if it exists, before the data is built. If
                 // building fails, an empty export file with this name remains on disk.
-                FileStream fs = new FileStream(FileUtilsLib.prepareMeasureDataMeasuresExport_NEW().FullName + Path.DirectorySeparatorChar +
+                using (FileStream fs = new FileStream(FileUtilsLib.prepareMeasureDataMeasuresExport_NEW().FullName + Path.DirectorySeparatorChar +
                                                 loginNameTemp + "_" +
                                                 fileTypeName + "_" +
-                                                String.Format("{0:dd_MM_yyyy_HH\\hmm\\mss\\s}", System.DateTime.Now) + (isEncryptionOff() ? ".txt": ".bin"), FileMode.Create);
+                                                String.Format("{0:dd_MM_yyyy_HH\\hmm\\mss\\s}", System.DateTime.Now) + (isEncryptionOff() ? ".txt": ".bin"), FileMode.Create))
+                {
                 string data = measuresSimpleToSingleFile(htDO, statusExport, statusExportSingleStatusesMatchL, stateHolderMy);
                 if (data != null)
                 {
@@ -427,11 +432,12 @@ namespace app2.dataManipulation
                     setDmoExported(htDO, statusExport);
                     return true;
                 }
+                }
 
             }
             catch (Exception ex)
             {
-
+                FileUtilsLib.logMeasureApp("single file export: " + ex.Message);
             }
             return false;
            
@@ -506,6 +512,7 @@ namespace app2.dataManipulation
             }
             catch (Exception ex)
             {
+                FileUtilsLib.logMeasureApp("export text: " + ex.Message + "\r\n" + ex.StackTrace);
             }
 
             return null;
@@ -575,10 +582,11 @@ namespace app2.dataManipulation
             string loginNameTemp = AppContext.InstanceAC.LOGIN_USERNAME;
             try
             {
-                FileStream fs = new FileStream(FileUtilsLib.prepareMeasureDataMeasuresExport_NEW().FullName + Path.DirectorySeparatorChar +
+                using (FileStream fs = new FileStream(FileUtilsLib.prepareMeasureDataMeasuresExport_NEW().FullName + Path.DirectorySeparatorChar +
                                                 loginNameTemp + "_" +
                                                 fileTypeName + "_" +
-                                                String.Format("{0:dd_MM_yyyy_HH\\hmm\\mss\\s}", System.DateTime.Now) + ".bin", FileMode.Create);
+                                                String.Format("{0:dd_MM_yyyy_HH\\hmm\\mss\\s}", System.DateTime.Now) + ".bin", FileMode.Create))
+                {
                 StringBuilder sb = new StringBuilder();
                 printServiceFileHeader(sb);
                 sb.Append("\r\n");
@@ -601,9 +609,11 @@ namespace app2.dataManipulation
                 fs.Flush();
                 fs.Close();
                 return true;
+                }
             }
             catch (Exception ex)
             {
+                FileUtilsLib.logMeasureApp("service export: " + ex.Message);
                 return false;
             }
         }
@@ -646,8 +656,7 @@ namespace app2.dataManipulation
                         {
                             // One FileStream per device type is opened here with FileMode.Create,
                             // before any data is known. It stays open until the write loop after
-                            // all devices are processed, so an exception in between leaves these
-                            // handles unclosed.
+                            // all devices are processed, or until the catch closes it.
                             htFileStreamHT.Add(dmo.DeviceType, getFileName(dateFormat, loginNameTemp, dmo.DeviceType, fileTypeName));
                             htStringBuilderHT.Add(dmo.DeviceType, new StringBuilder(1024));
                             ((StringBuilder)htStringBuilderHT[dmo.DeviceType]).Append(dmo.DeviceType + " ; ");
@@ -714,6 +723,10 @@ namespace app2.dataManipulation
             }
             catch (Exception ex)
             {
+                foreach (FileStream openFS in htFileStreamHT.Values)
+                {
+                    openFS.Close();
+                }
                 return false;
             }
         }
@@ -796,30 +809,27 @@ namespace app2.dataManipulation
                     foreach (string deviceID in amo.DevicesHT.Keys)
                     {
                         DeviceMO dmo = (DeviceMO)htDO[deviceID];
+                        // A versioned type is kept under its base type, an unknown one under "?????".
+                        string devType = ControllContext.InstanceCC.getIfModifiedID(dmo.DeviceType, reducedMeasureNamesMap) ?? "?????";
                         // The reduced export ignores the caller's status choice and uses the fixed
                         // Exported limit. It also does not mark devices as exported afterwards.
                         if ((int)dmo.MeasureStatus < (int)MeasureStatus.Exported)
                             {
                                 // An empty builder means this type has no rows yet for the current
                                 // address, so its header is printed first. The name block is
-                                // printed only if firstRowPrinted is already true, which is never
-                                // the case for the very first device type written.
-                                if (string.IsNullOrEmpty(htTypeToSB[dmo.DeviceType].ToString()))
+                                // printed before the first type of each address only.
+                                if (string.IsNullOrEmpty(htTypeToSB[devType].ToString()))
                                 {
-                                    // reducedMeasureNamesMap and htTypeToSB are indexed directly.
-                                    // A DeviceType missing from DeviceCodesD or
-                                    // DeviceReducedCodesD throws KeyNotFoundException, and the
-                                    // catch turns that into a false return for the whole export.
-                                    printUserInfo(amo, dmo.DeviceType, reducedMeasureNamesMap[dmo.DeviceType], htTypeToSB[dmo.DeviceType], firstRowPrinted);
+                                    printUserInfo(amo, devType, reducedMeasureNamesMap[devType], htTypeToSB[devType], !firstRowPrinted);
                                     firstRowPrinted = true;
                                 }
 
                                 // Dictionary indexing throws rather than returning null for a
                                 // missing key, so the logging branch below is reached only if a
                                 // null builder was stored.
-                                if ((sbTemp = htTypeToSB[dmo.DeviceType]) != null)
+                                if ((sbTemp = htTypeToSB[devType]) != null)
                                 {
-                                    if (string.Compare(dmo.DeviceType, "?????", true) == 0 || reducedMeasureNamesMap[dmo.DeviceType] == null)
+                                    if (string.Compare(devType, "?????", true) == 0 || reducedMeasureNamesMap[devType] == null)
                                     {
                                         sbTemp.Append("????? ; ");
                                         sbTemp.Append(dmo.DeviceID + " ; ");
@@ -832,12 +842,11 @@ namespace app2.dataManipulation
                                     {
                                         sbTemp.Append(dmo.DeviceType + " ; ");
                                         Dictionary<string, string> measureValues = dmo.MeasureValues;
-                                        foreach (string[] key in reducedMeasureNamesMap[dmo.DeviceType])
+                                        foreach (string[] key in reducedMeasureNamesMap[devType])
                                         {
-                                            // measureValues is indexed by each reduced code. A
-                                            // reading that lacks one of the configured codes
-                                            // throws here instead of leaving an empty cell.
-                                            sbTemp.Append(measureValues[key[0]] + " ; ");
+                                            // A code the reading lacks, as in a manual reading,
+                                            // leaves an empty cell.
+                                            sbTemp.Append((measureValues.ContainsKey(key[0]) ? measureValues[key[0]] : "") + " ; ");
                                         }
                                     }
                                     sbTemp.Append("\r\n");
@@ -866,7 +875,7 @@ namespace app2.dataManipulation
                         EntireSB.Append("\r\n");
                         oneLinePrinted = false;
                     }
-                    firstRowPrinted = true;
+                    firstRowPrinted = false;
 
                 }
 
@@ -1120,15 +1129,14 @@ namespace app2.dataManipulation
             Dictionary<string, string> measureValues = dmo.MeasureValues;
             string tempDeviceId = dmo.DeviceID;
             string timeDateStr = Utils.getTimeDateToStr(dmo.DateTimeO);
-            // Side effect: exporting a device through this path permanently rewrites its
-            // DeviceType to "?????". Later lookups keyed on the type, such as the per-type
-            // builders or file names, then treat it as the manual or unknown bucket.
-            dmo.DeviceType = "?????";
+            // The row shows "?????" as the type; the device keeps its own type, which the per-type
+            // builders and file names are keyed on.
+            string deviceType = "?????";
 
             StringBuilder sb = new StringBuilder();
             sb.Append(" ; ");
             sb.Append(tempDeviceId + " ; ");
-            sb.Append(dmo.DeviceType + " ; ");
+            sb.Append(deviceType + " ; ");
             sb.Append(" ; ");// type defined
             sb.Append(dmo.MeasureType + " ; ");
             sb.Append(Utils.getTimeDateToStr(dmo.DateTimeO) + " ; ");
@@ -1380,9 +1388,9 @@ namespace app2.dataManipulation
                 FileInfo[] fiArr = di.GetFiles();
                 foreach (FileInfo fi in fiArr)
                 {
-                    // Matching is by prefix only, so a login name that is a prefix of another
-                    // login also picks up that user's files.
-                    if (fi.Name.StartsWith(loginName))
+                    // The login name must be followed by the time of getFileName, so another login
+                    // that only starts with this one is not picked up.
+                    if (Regex.IsMatch(fi.Name, "^" + Regex.Escape(loginName) + "_\\d\\dh\\d\\dm\\d\\ds"))
                     {
                         measuresAL.Add(fi);
                     }

@@ -310,18 +310,21 @@ namespace app2.dataManipulation
 
 		public static void readFile(System.Collections.Hashtable hashTableMO, string absPath)
 		{
-            StreamReader lineReader = new StreamReader(absPath);
+            using (StreamReader lineReader = new StreamReader(absPath))
+            {
             String line;
             while ((line = lineReader.ReadLine()) != null)
             {
 				parseAndSave(hashTableMO, line );
             }
             lineReader.Close();
+            }
 		}
 
 		public static void readFile(Dictionary<string, string> hashTableMO, string absPath)
 		{
-            StreamReader lineReader = new StreamReader(absPath);
+            using (StreamReader lineReader = new StreamReader(absPath))
+            {
             String line;
             String[] lineSplit;
             while ((line = lineReader.ReadLine()) != null)
@@ -336,6 +339,7 @@ namespace app2.dataManipulation
 				}
             }
             lineReader.Close();
+            }
 		}		
 		
 		static void parseAndSave(System.Collections.Hashtable hashTableMO, string singleLine)
@@ -547,7 +551,10 @@ namespace app2.dataManipulation
                 ControllContext.InstanceCC.markDeviceTempInit(initStrParam.adresa);
 
 				if (!Redas.StartRF(AppContext.InstanceAC.CommPort, commandAL1, initStrParam))
+				{
+					commandAL1.Remove(str_param);
 					throw new Exception("Redas");
+				}
 					
 				commandAL1.Remove(str_param);
             }
@@ -692,9 +699,11 @@ namespace app2.dataManipulation
 			}
 			catch ( NullReferenceException ex)
 			{
+				FileUtilsLib.logMeasureApp("GM.result: " + ex.Message + "\r\n" + ex.StackTrace);
 			}
 			catch ( Exception ex)
 			{
+				FileUtilsLib.logMeasureApp("GM.result: " + ex.Message + "\r\n" + ex.StackTrace);
 			}
 
 			// Reached after every handled result that did not return early, including caught

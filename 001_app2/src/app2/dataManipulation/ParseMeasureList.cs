@@ -160,9 +160,9 @@ namespace app2.dataManipulation {
                         addr[2] = attrCol.GetNamedItem("street").Value;
                         addr[3] = attrCol.GetNamedItem("no").Value;
 
-                        // A record for the address itself is made only when flat_no is present and
-                        // not empty; otherwise addrMO keeps its earlier value, null for the first
-                        // address.
+                        // A record for the address itself is made when flat_no is present and not
+                        // empty, or else for the first device directly in the address.
+                        addrMO = null;
                         if (attrCol.GetNamedItem("flat_no") != null && !string.IsNullOrEmpty(attrCol.GetNamedItem("flat_no").Value)) {
                             addrMO = newAddrMO();
                             addrMO.FlatNumber = attrCol.GetNamedItem("flat_no").Value;
@@ -179,6 +179,10 @@ namespace app2.dataManipulation {
                         if (xnodFirst.HasChildNodes) {
                             for (xnodWorking = xnodFirst.FirstChild; xnodWorking != null; xnodWorking = xnodWorking.NextSibling) {
                                 if (xnodWorking.Name.CompareTo("device") == 0) {
+                                    if (addrMO == null) {
+                                        addrMO = newAddrMO();
+                                        addrMO.FlatNumber = addrMO.FloorNumber = addrMO.FirstName = addrMO.LastName = "";
+                                    }
                                     procesDevices(xnodWorking, addrMO, attrCol);
                                 } else if (xnodWorking.Name.CompareTo("subject") == 0) {
                                     // Each subject gets a new record with the current address

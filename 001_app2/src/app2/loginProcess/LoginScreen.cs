@@ -251,6 +251,7 @@ namespace app2.loginProcess
                 MessageBoxDefaultButton.Button1) == DialogResult.Yes)
             {
                 InitializeComponent();
+                base.OnLoad(ea);
             }
             else
             {
@@ -349,8 +350,8 @@ namespace app2.loginProcess
         {
             String ml, p;
 
-            if((ml = loginTB.Text) == null ||
-                (p = passwordTB.Text) == null
+            if(string.IsNullOrEmpty(ml = loginTB.Text) ||
+                (string.IsNullOrEmpty(p = passwordTB.Text) && passwordTB.Enabled)
                 ) {
                 this.infoLB.Text = LangTags.UsernameAndPasswordHasToBeSet;
                 return;
@@ -487,9 +488,15 @@ namespace app2.loginProcess
                     passwordTB.Enabled = false;
                     AppContext.InstanceAC.EncryptionOffByInputFile = true;
                 }
+                else
+                {
+                    passwordTB.Enabled = true;
+                    AppContext.InstanceAC.EncryptionOffByInputFile = false;
+                }
             }
-            else
+            else if (loginTB.Text.Length == 0)
             {
+                // Cancelled with no file chosen yet; a file chosen before stays.
                 Application.Exit();
             }
         }

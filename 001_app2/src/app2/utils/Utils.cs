@@ -308,15 +308,14 @@ namespace app2.utils
 				return smt.SendSuccessful;
 			}
 			catch(Exception ex)	{
-				// Up to three retries on exceptions; after that, and also when nothing is thrown,
-				// the path returns true regardless of the send outcome of earlier tries.
+				// Up to three retries on exceptions; after that the send counts as failed.
 				if(currentRecursionDepth<3){
 					return sendEmail3(sm, sc, ++currentRecursionDepth);
 				}else{
 					string err= ex.Message;
 				}
 			}
-			return true;
+			return false;
 		}
 		
 		#endregion

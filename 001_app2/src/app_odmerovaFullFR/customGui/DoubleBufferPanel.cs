@@ -28,7 +28,10 @@ namespace app_odmerovaFullFR.customGui
 
         protected virtual void OnPaintBuffer(PaintEventArgs args)
         {
-            args.Graphics.DrawRectangle(new Pen(Color.Green), 0, 0, args.ClipRectangle.Width - 1, args.ClipRectangle.Height - 1);
+            using (Pen pen = new Pen(Color.Green))
+            {
+                args.Graphics.DrawRectangle(pen, 0, 0, this.ClientSize.Width - 1, this.ClientSize.Height - 1);
+            }
         }
     }
 }

@@ -86,6 +86,7 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
         public bool launchSingleExport(AppContext.ExportSettingItem exportSettingItem, DisplayStateMyI displayStateMyI, StateHolderMy stateHolderMy)
         {
             this.displayStateMyI = displayStateMyI;
+            IsJobDone = false;
             AppContext.ExporadDataDelegate aesiD = exportSettingItem.getExportDelegate();
             stateHolderMy.Message = exportSettingItem.Message;
 

@@ -25,6 +25,8 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
         private bool isProcessing = false;
 
         private int filesProcessed = 0;
+        // Why the last run failed; null when it packed everything.
+        private string packingError;
 
         /// <summary>
         /// Starts packing only when no run is in progress; returns false if one is already running
@@ -42,6 +44,7 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
                     isJobDone = false;
 
                     filesProcessed = 0;
+                    packingError = null;
 
                     workerThread = new Thread(new ThreadStart(testThreadSaving));
                     workerThread.Start();
@@ -93,7 +96,7 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
                     // BeginInvoke does not wait, so this thread ends without holding up the UI.
                     app2.contextContr.ControllContext.InstanceCC.MainPanel.BeginInvoke(new EventHandler(delegate
                     {
-                        app2.contextContr.ControllContext.InstanceCC.MainPanel.infoWindowSet("OK. Files packed: " + filesProcessed);
+                        app2.contextContr.ControllContext.InstanceCC.MainPanel.infoWindowSet((packingError == null ? "OK" : storageUtils.Properties.LangTags.SavingDataFailed + " " + packingError) + ". Files packed: " + filesProcessed);
                     }));
 
                     return;
@@ -148,9 +151,9 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
                 CompressFolder(folderName, fsOut2, folderOffset, filesToAddL);
 
             }
-            catch
+            catch (Exception e)
             {
-
+                packingError = e.Message;
             }
             finally
             {
@@ -185,8 +188,8 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
 
 
             string[] files = Directory.GetFiles(path);
-            // A file already in the list would be added twice, giving a duplicate zip entry.
-            filesToAddL.AddRange(files);
+            // The measure list, added first, is left out of the folder's files so it is packed once.
+            filesToAddL.AddRange(Array.FindAll(files, f => f != app2.contextContr.ControllContext.InstanceCC.MeasureListFI.FullName));
 
 
             foreach (string filename in filesToAddL)
