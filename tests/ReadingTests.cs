@@ -54,8 +54,12 @@ namespace tests
         [Fact]
         public void SavedStateComesBackAtTheNextLoginAndAWrongPasswordStartsFresh()
         {
+            TestApp.Login(TestApp.EncryptedList("Save2.bin"), TestApp.PASSWORD);
+            ControllContext.InstanceCC.setPerformedMeasure(new Dictionary<string, string> { { "F.F", "00" }, { "C.1", "10000001" }, { "1.8.0", "9" } }, "RED4WM010", null, "00ABCD01");
+            ControllContext.InstanceCC.saveMeasures();
             string list = TestApp.EncryptedList("Save.bin");
             TestApp.Login(list, TestApp.PASSWORD);
+            Assert.Equal(MeasureStatus.NotMeasured, TestApp.Device("10000001").MeasureStatus);
             ControllContext.InstanceCC.setPerformedMeasure(new Dictionary<string, string> { { "F.F", "00" }, { "C.1", "10000001" }, { "1.8.0", "7" } }, "RED4WM010", null, "00ABCD01");
             ControllContext.InstanceCC.saveMeasures();
 

@@ -196,7 +196,8 @@ namespace app2.dataManipulation
             DirectoryInfo di = FileUtilsLib.prepareMeasureDataMeasuresSave();
             // Only the path is built and returned here; this method does not create a file at it.
             string measureWithBackupTempFile = di.FullName + Path.DirectorySeparatorChar + fileNameStr + "_all_";
-            FileInfo[] fileList = di.GetFiles(fileNameStr + "*");
+            // Only this login's saves: another login that starts with this one keeps its own.
+            FileInfo[] fileList = di.GetFiles(fileNameStr + "_all_*");
 
             // The comparison is negated so the newest files come first. Only the three newest
             // matching saves are kept; index 3 onwards is deleted.
@@ -1411,7 +1412,7 @@ namespace app2.dataManipulation
                 Array.Sort(fiArr, delegate(FileInfo tb1, FileInfo tb2) { return tb2.CreationTime.CompareTo(tb1.CreationTime); });
                 foreach (FileInfo fi in fiArr)
                 {
-                    if (fi.Name.StartsWith(loginName))
+                    if (fi.Name.StartsWith(loginName + "_all_"))
                     {
                         measuresAL.Add(fi);
                     }

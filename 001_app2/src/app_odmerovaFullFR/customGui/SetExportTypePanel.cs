@@ -35,8 +35,7 @@ namespace app_odmerovaFullFR.customGui
             int cbX = 460;
             int cbY = 35;
 
-            base.Left += 5;
-            base.Top += 5;
+            base.Bounds.Offset(5, 5);
 
             Height = 400;
 
