@@ -7,7 +7,7 @@ namespace SecurityLib_AES
 {
 	public class CryptoUtils
 	{
-		//note: caller should give abyte[] that is 32 bytes in size
+		//note: the key is 16, 24 or 32 bytes; callers give the 16-byte MD5 of a password
 		public static byte[] encryptAES (string plainDataStr, byte[] key)
 		{
 			byte[] originalPlainDataBytes = System.Text.Encoding.UTF8.GetBytes (plainDataStr);
@@ -17,7 +17,6 @@ namespace SecurityLib_AES
 		public static byte[] encryptAES_raw (byte[] plainData, byte[] key)
 		{
 			RijndaelManaged myRijndael = new RijndaelManaged ();
-			myRijndael = new RijndaelManaged ();
 			myRijndael.Mode = CipherMode.CFB;
 			myRijndael.Padding = PaddingMode.Zeros;
 			myRijndael.Key = key;
@@ -36,8 +35,7 @@ namespace SecurityLib_AES
 		{
 			byte[] plainRawBytesArr = decryptAES_raw (encryptedData, key);
 			string decryptedPlainMessageStr = System.Text.Encoding.UTF8.GetString (plainRawBytesArr, 0, plainRawBytesArr.Length);
-			char[] charsToTrim = new char[1];
-			return decryptedPlainMessageStr.Trim(charsToTrim);
+			return decryptedPlainMessageStr.Trim('\0');
 		}
 
 		public static byte[] decryptAES_raw (byte[] encryptedData, byte[] key)
@@ -48,11 +46,10 @@ namespace SecurityLib_AES
 			myRijndael.Padding = PaddingMode.Zeros;
 			myRijndael.Key = key;
 			myRijndael.IV = Encoding.UTF8.GetBytes ("1234567890123456");
-			byte[] encryptedText = encryptedData;
 			byte[] decryptedData;
 
 			using (ICryptoTransform decryptor = myRijndael.CreateDecryptor()) {
-				decryptedData = decryptor.TransformFinalBlock (encryptedText, 0, encryptedText.Length);
+				decryptedData = decryptor.TransformFinalBlock (encryptedData, 0, encryptedData.Length);
 			}
             
 			return decryptedData;
