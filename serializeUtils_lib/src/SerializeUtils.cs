@@ -49,11 +49,10 @@ namespace serializeUtils_lib
         public static byte[] serializeToBytes(SerializeDataObject serialize)
         {
             IFormatter formatter = new BinaryFormatter();
-            Stream stream = new MemoryStream();
-            using (stream)
+            using (MemoryStream stream = new MemoryStream())
             {
                 formatter.Serialize(stream, serialize);
-                return ((MemoryStream)stream).ToArray();
+                return stream.ToArray();
             }
         }
 
@@ -62,11 +61,9 @@ namespace serializeUtils_lib
             Assembly[] loads = AppDomain.CurrentDomain.GetAssemblies();
             for (int i = 0; i < loads.Length; i++)
             {
-                Assembly item = loads[i];
-                AssemblyName asyName = item.GetName();
-                if (asyName.FullName == reArgs.Name)
+                if (loads[i].GetName().FullName == reArgs.Name)
                 {
-                    return item;
+                    return loads[i];
                 }
             }
             return null;
@@ -80,8 +77,7 @@ namespace serializeUtils_lib
             currentDomain.AssemblyResolve += new ResolveEventHandler(OnAssemblyResolve);
             SerializeDataObject returnObj;
             IFormatter formatter = new BinaryFormatter();
-            Stream stream = new MemoryStream(data);
-            using (stream)
+            using (Stream stream = new MemoryStream(data))
             {
                 returnObj = (SerializeDataObject)formatter.Deserialize(stream);
             }
