@@ -1,5 +1,6 @@
 using System;
 using System.Security.AccessControl;
+using System.Security.Principal;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,42 +18,39 @@ namespace updateConfigFile {
 		private const string PRES_VAL_ATTR = "pv";
 		private const string PRESERVE_VAL = "1";
 		// The program, run by any local user, reads and writes its settings; no more is granted.
-		private static readonly System.Security.Principal.SecurityIdentifier USERS = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.BuiltinUsersSid, null);
+		private static readonly SecurityIdentifier USERS = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
 		private int root_depth;
-		private XmlNodeList tempXnl;
 
 		public UpdateConfigFile() {
 			InitializeComponent();
 		}
 
-		public override void Install(System.Collections.IDictionary stateSaver) {
+		public override void Install(IDictionary stateSaver) {
 			base.Install(stateSaver);
 			char fs = Path.DirectorySeparatorChar;
 			// Mono's installutil hands in no Context: the assembly's own place is used then.
 			String assemblyPath = Context == null ? GetType().Assembly.Location : Context.Parameters["assemblyPath"];
-			String newDir = new FileInfo(assemblyPath).Directory.Parent.FullName;
-			String installedDir = new FileInfo(assemblyPath).Directory.FullName;
-			FileInfo newsfi = new FileInfo(newDir + fs + "measureAppCfg.xml");
-			FileInfo intsfi = new FileInfo(installedDir + fs + "measureAppCfg.xml");
-			loadProperties(newsfi, intsfi);
-			String fileDestination = installedDir + Path.DirectorySeparatorChar + "measureAppCfg.xml";
-			String fileDestination0 = newDir + Path.DirectorySeparatorChar + "measureAppCfg.xml";
+			String installedDir = new FileInfo(assemblyPath).Directory.Parent.FullName;
+			String newDir = new FileInfo(assemblyPath).Directory.FullName;
+			FileInfo installedFI = new FileInfo(installedDir + fs + "measureAppCfg.xml");
+			FileInfo newFI = new FileInfo(newDir + fs + "measureAppCfg.xml");
+			loadProperties(installedFI, newFI);
 			try {
-				FileSecurity fs2 = System.IO.File.GetAccessControl(fileDestination);
-				fs2.AddAccessRule(new FileSystemAccessRule(USERS, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow));
-				System.IO.File.SetAccessControl(fileDestination, fs2);
+				FileSecurity fileSecurity = File.GetAccessControl(newFI.FullName);
+				fileSecurity.AddAccessRule(new FileSystemAccessRule(USERS, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow));
+				File.SetAccessControl(newFI.FullName, fileSecurity);
 			} catch (Exception ex) {}
 			try {
-				FileSecurity fs2 = System.IO.File.GetAccessControl(fileDestination0);
-				fs2.AddAccessRule(new FileSystemAccessRule(USERS, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow));
-				System.IO.File.SetAccessControl(fileDestination0, fs2);
+				FileSecurity fileSecurity = File.GetAccessControl(installedFI.FullName);
+				fileSecurity.AddAccessRule(new FileSystemAccessRule(USERS, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow));
+				File.SetAccessControl(installedFI.FullName, fileSecurity);
 			} catch (Exception ex) {}
 		}
 
-		private bool loadProperties(FileInfo intalledFI, FileInfo newFI) {
+		private bool loadProperties(FileInfo installedFI, FileInfo newFI) {
 			if (!newFI.Exists) { return false; }
-			if (!intalledFI.Exists) {
-				newFI.CopyTo(intalledFI.FullName, true);
+			if (!installedFI.Exists) {
+				newFI.CopyTo(installedFI.FullName, true);
 				return true;
 			}
 			XmlDocument xmlDocSrc = new XmlDocument();
@@ -60,9 +58,9 @@ namespace updateConfigFile {
 			try {
 				xmlDocSrc.LoadXml(FileUtilsLib.loadString(newFI));
 				try {
-					xmlDocDest.LoadXml(FileUtilsLib.loadString(intalledFI));
+					xmlDocDest.LoadXml(FileUtilsLib.loadString(installedFI));
 				} catch (Exception ex) {							
-					newFI.CopyTo(intalledFI.FullName, true);
+					newFI.CopyTo(installedFI.FullName, true);
 					return true;
 				}
 				if (xmlDocSrc.HasChildNodes) {
@@ -71,10 +69,10 @@ namespace updateConfigFile {
 							StringWriter writer = new StringWriter();
 							XmlTextWriter xwriter = new XmlTextWriter(writer);
 							xmlDocSrc.Save(xwriter);
-							FileUtilsLib.storeStringNewFile(intalledFI, writer.ToString());
+							FileUtilsLib.storeStringNewFile(installedFI, writer.ToString());
 						}
 					} else {
-						newFI.CopyTo(intalledFI.FullName, true);
+						newFI.CopyTo(installedFI.FullName, true);
 					}
 				}
 			} catch (Exception ex) {
@@ -83,10 +81,10 @@ namespace updateConfigFile {
 			return true;
 		}
 
-		private bool initProcessXml(XmlDocument xmlTextReaderSrc, XmlDocument xmlTextReaderDest) {
+		private bool initProcessXml(XmlDocument xmlDocSrc, XmlDocument xmlDocDest) {
 			try {
-				XmlElement srcRoot = (XmlElement)xmlTextReaderSrc.GetElementsByTagName(ROOT_ELM)[0];
-				XmlElement destRoot = (XmlElement)xmlTextReaderDest.GetElementsByTagName(ROOT_ELM)[0];
+				XmlElement srcRoot = (XmlElement)xmlDocSrc.GetElementsByTagName(ROOT_ELM)[0];
+				XmlElement destRoot = (XmlElement)xmlDocDest.GetElementsByTagName(ROOT_ELM)[0];
 				if (srcRoot != null && destRoot != null) {
 					String sourceVersion = srcRoot.GetAttribute(ROOT_ATTR);
 					String destVersion = destRoot.GetAttribute(ROOT_ATTR);
@@ -152,10 +150,10 @@ namespace updateConfigFile {
 
 		private XmlElement gatherElm(String elmName, XmlElement xmlElm) {
 			try {
-				tempXnl = xmlElm.GetElementsByTagName(elmName);
-				for (int i = 0; i < tempXnl.Count; i++) {
-					if (tempXnl[i].NodeType == XmlNodeType.Element) {
-						return (XmlElement)tempXnl[i];
+				XmlNodeList xnl = xmlElm.GetElementsByTagName(elmName);
+				for (int i = 0; i < xnl.Count; i++) {
+					if (xnl[i].NodeType == XmlNodeType.Element) {
+						return (XmlElement)xnl[i];
 					}
 				}
 			} catch (Exception ex) { }
