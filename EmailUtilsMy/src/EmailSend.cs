@@ -54,7 +54,7 @@ namespace EmailUtilsMy
 
             smtpMessage.Subject += " - test email";
 
-            return this.sendEmail3(smtpMessage, smtpClient, 0);
+            return this.sendEmailRetrying(smtpMessage, smtpClient, 0);
         }
 
         public bool sendEmail(DestinationEmailInfo destinationEmailInfo, byte[] data)
@@ -64,7 +64,7 @@ namespace EmailUtilsMy
 
             this.addContentToMessage(smtpMessage, data);
 
-            return this.sendEmail3(smtpMessage, smtpClient, 0);
+            return this.sendEmailRetrying(smtpMessage, smtpClient, 0);
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace EmailUtilsMy
         /// attempts in all (depth 0 to 3), then false. A result with SendSuccessful false is
         /// returned at once without a retry.
         /// </summary>
-        private bool sendEmail3(SmtpMessage sm, SmtpClient sc, int currentRecursionDepth)
+        private bool sendEmailRetrying(SmtpMessage sm, SmtpClient sc, int currentRecursionDepth)
         {
             try
             {
@@ -124,7 +124,7 @@ namespace EmailUtilsMy
             {
                 if (currentRecursionDepth < 3)
                 {
-                    return this.sendEmail3(sm, sc, currentRecursionDepth += 1);
+                    return this.sendEmailRetrying(sm, sc, currentRecursionDepth + 1);
                 }
             }
             return false;

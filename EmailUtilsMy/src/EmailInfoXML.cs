@@ -107,7 +107,7 @@ namespace EmailUtilsMy
                                     catch (Exception e)
                                     {
                                         port = 25;
-                                        missingEntrySb.Append("port");
+                                        missingEntrySb.Append(EmailInfoXML.MSG_MISSINGENTRIES_PORT);
                                         missingEntrySb.Append(EmailInfoXML.MSG_MISSINGENTRIES_SEPARATOR);
                                     }
                                     destinationEmailInfo.Port = port;
