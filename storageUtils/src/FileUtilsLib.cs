@@ -332,8 +332,8 @@ namespace storageUtils {
         /// Dereferences the result of prepareManageImported directly, so a failed folder creation
         /// surfaces here as a NullReferenceException.
         /// </summary>
-        public static FileInfo prepareImporsDefaultFI(){
-            return new FileInfo( prepareManageImported().FullName         + Path.DirectorySeparatorChar + "imports.dat");
+        public static FileInfo prepareImportsDefaultFI(){
+            return new FileInfo(prepareManageImported().FullName + Path.DirectorySeparatorChar + FileUtilsContext.IMPORTED_FILE_MANAGE_APP);
         }
 
         /// <summary> Returns the path of the image file, if it exists </summary>
@@ -342,7 +342,7 @@ namespace storageUtils {
 			// Returns null both when the image file does not exist and, through a
 			// NullReferenceException rather than a null result, when the image folder cannot be
 			// created.
-			FileInfo fi = new FileInfo( prepareMeasureServiceImg().FullName       + Path.DirectorySeparatorChar + imgName);
+			FileInfo fi = new FileInfo(prepareMeasureServiceImg().FullName + Path.DirectorySeparatorChar + imgName);
 			if ( fi.Exists ) {
 				return fi.ToString();
 			}
@@ -350,7 +350,7 @@ namespace storageUtils {
 		}
 		
         public static FileInfo prepareLogFileInfo(string fileName){
-            FileInfo fi = new FileInfo( prepareLogFold().FullName            + Path.DirectorySeparatorChar + fileName);
+            FileInfo fi = new FileInfo(prepareLogFold().FullName + Path.DirectorySeparatorChar + fileName);
             return fi;
         }
 
@@ -516,9 +516,9 @@ namespace storageUtils {
         /// <summary> Stores string in import file </summary>
         /// <param name="data"> the string</param>
         public static bool addToImport(string data) {
-			// Uses the same "imports.dat" path as prepareImporsDefaultFI; each call adds to the
+			// Uses the same "imports.dat" path as prepareImportsDefaultFI; each call adds to the
 			// import data already there.
-			FileInfo fi = new FileInfo( prepareManageImported().FullName       + Path.DirectorySeparatorChar + "imports.dat");
+			FileInfo fi = new FileInfo(prepareManageImported().FullName + Path.DirectorySeparatorChar + FileUtilsContext.IMPORTED_FILE_MANAGE_APP);
 			return storeStringAppendFile(fi, data);
         }
 
@@ -545,7 +545,7 @@ namespace storageUtils {
             if ( filePath != null && !filePath.Equals("") ) {
 				fi = new FileInfo(filePath);
 			} else {
-				fi = prepareImporsDefaultFI();
+				fi = prepareImportsDefaultFI();
 			}
             try {
                 return fi.OpenText();
@@ -560,19 +560,19 @@ namespace storageUtils {
             // Each call reopens the log file in append mode and closes it again, so lines from
             // separate calls keep their order in the file. The log folder is created on demand
             // through prepareLogFileInfo.
-            return storeStringLineAppendFile(prepareLogFileInfo("log_measure"), getTimeRecordLog()  + line);
+            return storeStringLineAppendFile(prepareLogFileInfo(Context.LOG_FILE_MEASURE_APP), getTimeRecordLog() + line);
         }
 
         /// <summary> Starts appending line on file log</summary>
         /// <param name="line"> the line to record</param>
 		public static bool logManageApp(string line) {
-			return storeStringLineAppendFile(prepareLogFileInfo("log_manage"), getTimeRecordLog()  + line);
+			return storeStringLineAppendFile(prepareLogFileInfo(Context.LOG_FILE_MANAGE_APP), getTimeRecordLog() + line);
 		}
 		
         /// <summary> Starts appending line on file log</summary>
         /// <param name="line"> the line to record</param>
         public static bool logFactoryApp(string line) {
-            return storeStringLineAppendFile(prepareLogFileInfo("log_factory"), getTimeRecordLog() + line);
+            return storeStringLineAppendFile(prepareLogFileInfo(Context.LOG_FILE_FACTORY_APP), getTimeRecordLog() + line);
         }
 
         /// <summary> Get string relative to current time</summary>
@@ -583,19 +583,19 @@ namespace storageUtils {
 
        /// <summary> Sets globals paths to dirs and files for application runtime </summary>
         public static void setWorkingHomeDir(string exeFilePath) {
-            // Treats exeFilePath as a path and walks up its parents; diPatternMeasure is the
+            // Treats exeFilePath as a path and walks up its parents; diExeFolder is the
             // folder directly holding that path. If the path has too few levels, Parent returns
             // null and the next line throws.
-            DirectoryInfo diStorageUtils = new DirectoryInfo(exeFilePath);
-            DirectoryInfo diPatternMeasure = diStorageUtils.Parent;
-            DirectoryInfo diWorkingFolder = diPatternMeasure.Parent;
+            DirectoryInfo diExeFile = new DirectoryInfo(exeFilePath);
+            DirectoryInfo diExeFolder = diExeFile.Parent;
+            DirectoryInfo diWorkingFolder = diExeFolder.Parent;
             DirectoryInfo diWorkingFolderParent = diWorkingFolder.Parent;
 
             // Case-insensitive name check: only when the immediate parent folder is named "VIPA"
             // (in any casing) does the working folder become that folder; otherwise PersonalFolder
             // is used.
-            if ( String.Compare(diPatternMeasure.Name, "VIPA",true) == 0 ) {
-                FileUtilsContext.CurrentWorkingFolder = diPatternMeasure.FullName;
+            if ( String.Compare(diExeFolder.Name, Context.ROOT_FOLD, true) == 0 ) {
+                FileUtilsContext.CurrentWorkingFolder = diExeFolder.FullName;
             } else {
                 FileUtilsContext.CurrentWorkingFolder = FileUtilsContext.PersonalFolder;
             }

@@ -106,7 +106,7 @@ namespace storageUtils
         {
             get
             {
-                return PersonalFolder + DS + "VIPA";
+                return PersonalFolder + DS + Context.ROOT_FOLD;
             }
         }
 
@@ -119,7 +119,7 @@ namespace storageUtils
             {
                 // Same "VIPA" name, but under the roaming profile, so it never coincides with
                 // HomeDir.
-                return ApplicationDataFolder + DS + "VIPA";
+                return ApplicationDataFolder + DS + Context.ROOT_FOLD;
             }
         }
 
