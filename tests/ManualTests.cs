@@ -29,13 +29,13 @@ namespace tests
         {
             TestApp.Login(TestApp.PlainList("Address_ml.xml"), "");
             ControllContext cc = ControllContext.InstanceCC;
-            Assert.Equal(LangTags.WrongFormat, cc.saveManulAddress("x1", "10000002"));
-            Assert.Null(cc.saveManulAddress("123", "10000002"));
+            Assert.Equal(LangTags.WrongFormat, cc.saveManualAddress("x1", "10000002"));
+            Assert.Null(cc.saveManualAddress("123", "10000002"));
             Assert.Same(TestApp.Device("10000002"), cc.AllDevicesAddr_HT["123"]);
             Assert.False(cc.AllDevicesAddr_HT.ContainsKey(0xABCD02.ToString()));
             Assert.Equal(MeasureStatus.ChangedRF, TestApp.Device("10000002").MeasureStatus);
             cc.saveManualMeasure("10000001", new Dictionary<string, string> { { "1.8.0", "1" } });
-            Assert.Equal(LangTags.CannotChangeAddressOfAlreadyReadDevice, cc.saveManulAddress("124", "10000001"));
+            Assert.Equal(LangTags.CannotChangeAddressOfAlreadyReadDevice, cc.saveManualAddress("124", "10000001"));
         }
 
         [Fact]

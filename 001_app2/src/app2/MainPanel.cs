@@ -319,7 +319,7 @@ namespace app2
 
         void showSettings()
         {
-            SettngsWindow settings = new SettngsWindow();
+            SettingsWindow settings = new SettingsWindow();
             settings.updateMaxReset();
             settings.ShowDialog(this);
         }

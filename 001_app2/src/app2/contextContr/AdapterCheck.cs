@@ -20,7 +20,7 @@ namespace app2.contextContr
         bool detect;
         bool processingFlag;
 
-        ArrayList comPorstAL;
+        ArrayList comPortsAL;
 
         Redas.All.ClassLibrary.Comunication.RedasMeter Redas;
         Redas.All.ClassLibrary.Comunication.RedasMeter.STR_RESULT str_result;
@@ -107,11 +107,11 @@ namespace app2.contextContr
 
             // Port names come from the system at call time; the list is consumed from the end
             // during the scan.
-            comPorstAL = new ArrayList(SerialPort.GetPortNames());
+            comPortsAL = new ArrayList(SerialPort.GetPortNames());
 
-            if (comPorstAL.Count > 0)
+            if (comPortsAL.Count > 0)
             {
-               startCommunication((string) comPorstAL[comPorstAL.Count-1]);
+               startCommunication((string) comPortsAL[comPortsAL.Count-1]);
             }
             else
             {
@@ -272,10 +272,10 @@ namespace app2.contextContr
                         if (str_result.result == true)
                         {
                             // On a successful scan the found port is the current last entry of
-                            // comPorstAL, because failed ports have already been removed from the
+                            // comPortsAL, because failed ports have already been removed from the
                             // end.
-                            AppContext.InstanceAC.CommPort = (string)comPorstAL[comPorstAL.Count - 1];
-                            System.Windows.Forms.MessageBox.Show(LangTags.AdapterDetectedAndSetToPort + (string)comPorstAL[comPorstAL.Count - 1]);
+                            AppContext.InstanceAC.CommPort = (string)comPortsAL[comPortsAL.Count - 1];
+                            System.Windows.Forms.MessageBox.Show(LangTags.AdapterDetectedAndSetToPort + (string)comPortsAL[comPortsAL.Count - 1]);
                             
                             setAdapterTimeout();
 
@@ -286,11 +286,11 @@ namespace app2.contextContr
                             // DETECT drops the port just tried and retries the new last one, so
                             // the scan ends either on the first port that answers or when the list
                             // is empty.
-                            comPorstAL.RemoveAt(comPorstAL.Count - 1);
+                            comPortsAL.RemoveAt(comPortsAL.Count - 1);
 
-                            if (comPorstAL.Count > 0)
+                            if (comPortsAL.Count > 0)
                             {
-                                startCommunication((string)comPorstAL[comPorstAL.Count - 1]);
+                                startCommunication((string)comPortsAL[comPortsAL.Count - 1]);
                             }
                             else
                             {

@@ -453,19 +453,19 @@ namespace app2.contextContr
         }
 
         // Delegate holding export function
-        public delegate bool ExporadDataDelegate(StateHolderMy stateHolderMy);
+        public delegate bool ExportDataDelegate(StateHolderMy stateHolderMy);
 
         public class ExportSettingItem
         {
             public string Message {get; set; }
             private CheckBox checkbox;
             
-            private ExporadDataDelegate exporadDataDelegate;
+            private ExportDataDelegate exportDataDelegate;
 
-            public ExportSettingItem(ExporadDataDelegate exporadDataDelegate, String message, bool checkboxChecked)
+            public ExportSettingItem(ExportDataDelegate exportDataDelegate, String message, bool checkboxChecked)
             {
                 this.Message = message;
-                this.exporadDataDelegate = exporadDataDelegate;
+                this.exportDataDelegate = exportDataDelegate;
                 this.checkbox = new CheckBox();
                 checkbox.Checked = checkboxChecked;
                 checkbox.Text = message;
@@ -480,9 +480,9 @@ namespace app2.contextContr
             {
                 return this.checkbox;
             }
-            public ExporadDataDelegate getExportDelegate()
+            public ExportDataDelegate getExportDelegate()
             {
-                return exporadDataDelegate;
+                return exportDataDelegate;
             }
 
 
@@ -1091,7 +1091,7 @@ namespace app2.contextContr
             }
         }
 
-        public byte[] PaswdMD5Hash
+        public byte[] PasswdSHA1Hash
         {
             get
             {

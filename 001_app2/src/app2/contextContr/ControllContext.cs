@@ -697,7 +697,7 @@ namespace app2.contextContr
 		/// Gives a device a new RF address typed as a decimal number; null when done, else the
 		/// text to show.
 		/// </summary>
-		public string saveManulAddress(string newAddrDec, string deviceID)
+		public string saveManualAddress(string newAddrDec, string deviceID)
 		{
 			DeviceMO dmo = (DeviceMO)AllDevicesDMO_HT[deviceID];
 			if (isReadOrExported(dmo))

@@ -123,7 +123,7 @@ namespace app2.customGui
                 setCheckBoxProp(true);
             }
                                    
-            ColumnClick += new ColumnClickEventHandler(listView1_ColumnClick);
+            ColumnClick += new ColumnClickEventHandler(ColumnClick_Event);
 
             // Each call to addItemSelectedListener adds another subscription, so calling it again
             // makes the handler run twice per change.
@@ -267,7 +267,7 @@ namespace app2.customGui
         }        
         #region column sorting
         ///////////////SORTING OF COLUMNS////////////////
-        private void listView1_ColumnClick(object sender, System.Windows.Forms.ColumnClickEventArgs e)
+        private void ColumnClick_Event(object sender, System.Windows.Forms.ColumnClickEventArgs e)
         {            
             // Every constructor creates ColHeader columns. ascending starts false, so the first
             // click sorts ascending.

@@ -55,7 +55,7 @@ namespace app2.customGui
             okBT = new Button();
             okBT.Text = "Ok";
             okBT.Location = new Point(20, 20 + height + height);
-            okBT.Click += new EventHandler(this.SavePass_Click);
+            okBT.Click += new EventHandler(this.SaveAddress_Click);
             okBT.BackColor = Color.LightBlue;
 
             okBT.Size = new Size(halfWidth - 1, height);
@@ -63,7 +63,7 @@ namespace app2.customGui
             stornoBT = new Button();
             stornoBT.Text = "Cancel";
             stornoBT.Location = new Point(20 + halfWidth - 1, 20 + height + height);
-            stornoBT.Click += new EventHandler(this.cancelPath_Click);
+            stornoBT.Click += new EventHandler(this.cancel_Click);
             stornoBT.BackColor = Color.LightBlue;
             stornoBT.Size = new Size(halfWidth - 1, height);
  
@@ -80,17 +80,17 @@ namespace app2.customGui
         {
             this.dataTB.MaxLength = length;
         }
-        private void SavePass_Click(Object obj, EventArgs ea)
+        private void SaveAddress_Click(Object obj, EventArgs ea)
         {
 
-            string pass = dataTB.Text;
+            string address = dataTB.Text;
             try
             {
-                if (pass != null)
+                if (address != null)
                 {
-                    int.Parse(pass);
+                    int.Parse(address);
                     string output;
-                    if ((output = this.controllContext.saveManulAddress(dataTB.Text, deviceID)) != null)
+                    if ((output = this.controllContext.saveManualAddress(dataTB.Text, deviceID)) != null)
                     {
                         this.dataTB.Text = output;
                     }
@@ -111,7 +111,7 @@ namespace app2.customGui
 
         }
 
-        private void cancelPath_Click(Object obj, EventArgs ea)
+        private void cancel_Click(Object obj, EventArgs ea)
         {
             this.Parent.Controls.Remove(this);
         }

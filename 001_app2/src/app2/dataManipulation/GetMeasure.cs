@@ -45,10 +45,10 @@ namespace app2.dataManipulation
 
         ControllContext controllContext;
 
-        ArrayList commandAL1;
-        ArrayList commandAL2;
-        RedasMeter.STR_PARAM initStrParam;
-        RedasMeter.STR_PARAM initStrParam2;
+        ArrayList readCommandAL;
+        ArrayList serviceCommandAL;
+        RedasMeter.STR_PARAM readInitParam;
+        RedasMeter.STR_PARAM serviceInitParam;
 
         ArrayList addrValidated_AL;
         ArrayList measureFailed_AL;
@@ -100,59 +100,59 @@ namespace app2.dataManipulation
 			started = false;
 			started2 = false;
 
-            setCommandBlock1();
-            setCommandBlock2();
+            setReadCommandBlock();
+            setServiceCommandBlock();
             measureProcessingDel = new MeasureProcessing(controllContext.displayMeasureProcessing);
         }
 
-        void setCommandBlock1()
+        void setReadCommandBlock()
         {
-            commandAL1 = new ArrayList();
+            readCommandAL = new ArrayList();
 
-            initStrParam = new RedasMeter.STR_PARAM();
-            initStrParam.command = RedasMeter.eCommand.CommAdapterTime;
-            initStrParam.param1 = "02";
+            readInitParam = new RedasMeter.STR_PARAM();
+            readInitParam.command = RedasMeter.eCommand.CommAdapterTime;
+            readInitParam.param1 = "02";
 
-            initStrParam = new RedasMeter.STR_PARAM();	
-            initStrParam.command = RedasMeter.eCommand.DC_ReadAct;
-			initStrParam.heslo = "<meter-password>";
-            initStrParam.str_device.no_open = false;
-            initStrParam.str_device.no_close = true;
+            readInitParam = new RedasMeter.STR_PARAM();	
+            readInitParam.command = RedasMeter.eCommand.DC_ReadAct;
+			readInitParam.heslo = "<meter-password>";
+            readInitParam.str_device.no_open = false;
+            readInitParam.str_device.no_close = true;
         }
 
-        void setCommandBlock2()
+        void setServiceCommandBlock()
         {
-            commandAL2 = new ArrayList();
+            serviceCommandAL = new ArrayList();
 
             paramTime = AppContext.InstanceAC.ParamTime;
             paramClrmx = AppContext.InstanceAC.ParamClrmx;
             paramClrTam = AppContext.InstanceAC.ParamClrTam;
 
-            initStrParam2 = new RedasMeter.STR_PARAM();	
-            initStrParam2.heslo = "<meter-password>";
-            initStrParam2.command = RedasMeter.eCommand.DC_ReadAct;
-            initStrParam2.str_device.no_open = true;
-            initStrParam2.str_device.no_close = false;
+            serviceInitParam = new RedasMeter.STR_PARAM();	
+            serviceInitParam.heslo = "<meter-password>";
+            serviceInitParam.command = RedasMeter.eCommand.DC_ReadAct;
+            serviceInitParam.str_device.no_open = true;
+            serviceInitParam.str_device.no_close = false;
         }
         
         void continueServiceBlocks(String addrRF, DateTime measuredDT)
         {
-            initStrParam2.adresa = addrRF;
+            serviceInitParam.adresa = addrRF;
             startServiceMeasure(true, false, timeToBeSet(measuredDT));
         }
 
         public void startServiceMeasure(bool noDevOpen, bool noDevClose, bool setTime)
         {
-            commandAL2.Clear();
+            serviceCommandAL.Clear();
             hasReadingBegun = false;
             started = false;
 
-            initStrParam2.str_device.no_open = noDevOpen;
-            initStrParam2.str_device.no_close = noDevClose;
+            serviceInitParam.str_device.no_open = noDevOpen;
+            serviceInitParam.str_device.no_close = noDevClose;
 
             // Only commands that appear in the device's command mapping are queued, so a meter
             // type that lacks a command never receives it.
-            RedasMeter.eCommand[] cmsAr = ControllContext.InstanceCC.checkAndUpdateDeviceCommandMapping(initStrParam2.adresa);
+            RedasMeter.eCommand[] cmsAr = ControllContext.InstanceCC.checkAndUpdateDeviceCommandMapping(serviceInitParam.adresa);
             if (AppContext.InstanceAC.SettingTimeMaxSet.Tmout)
             {
                 if (setTime)
@@ -162,7 +162,7 @@ namespace app2.dataManipulation
                         paramTime.param1 = Utils.getCurrentTimeForTimeSetCmd();
                         // Inserted at index 0 so the clock is set before any clear commands, using
                         // the PC time taken right now rather than when the list was built.
-                        commandAL2.Insert(0, paramTime);
+                        serviceCommandAL.Insert(0, paramTime);
                     }
                 }
             }
@@ -171,7 +171,7 @@ namespace app2.dataManipulation
 			{
                 if (Array.IndexOf<RedasMeter.eCommand>(cmsAr, paramClrmx.command) > -1)
                 {
-                    commandAL2.Add(paramClrmx);
+                    serviceCommandAL.Add(paramClrmx);
                 }
 			}
 
@@ -179,15 +179,15 @@ namespace app2.dataManipulation
 			{
                 if (Array.IndexOf<RedasMeter.eCommand>(cmsAr, paramClrTam.command) > -1)
                 {
-                    commandAL2.Add(paramClrTam);
+                    serviceCommandAL.Add(paramClrTam);
                 }
 			}
 
             // With no service command to send, HelloRF is still sent to the same address so the
             // open link gets closed and a result event still arrives.
-            if (commandAL2.Count == 0)
+            if (serviceCommandAL.Count == 0)
             {
-                if (!Redas.StartRF(AppContext.InstanceAC.CommPort, RedasMeter.eCommand.HelloRF, initStrParam2.adresa, false))
+                if (!Redas.StartRF(AppContext.InstanceAC.CommPort, RedasMeter.eCommand.HelloRF, serviceInitParam.adresa, false))
                 {
                     throw new Exception("Redas");
                 }
@@ -195,9 +195,9 @@ namespace app2.dataManipulation
             else
             {
                 measureProcessingDel.Invoke( LangTags.ServiceCmds + "...");
-                for (int i = 0; i < commandAL2.Count; i++ )
-                    ControllContext.InstanceCC.MainPanel.infoWindowAdd("service command " + i + ": " + ((RedasMeter.STR_PARAM)commandAL2[i]).command);
-                if ( !Redas.StartRF(AppContext.InstanceAC.CommPort, commandAL2 , initStrParam2) )
+                for (int i = 0; i < serviceCommandAL.Count; i++ )
+                    ControllContext.InstanceCC.MainPanel.infoWindowAdd("service command " + i + ": " + ((RedasMeter.STR_PARAM)serviceCommandAL[i]).command);
+                if ( !Redas.StartRF(AppContext.InstanceAC.CommPort, serviceCommandAL , serviceInitParam) )
                 {
                     throw new Exception("Redas");
                 }
@@ -209,52 +209,52 @@ namespace app2.dataManipulation
         /// </summary>
         public void startServiceMeasure_deprecated(bool noDevOpen, bool noDevClose, bool setTime)
         {
-            commandAL2.Clear();
+            serviceCommandAL.Clear();
             hasReadingBegun = false;
             started = false;
 
-            initStrParam2.str_device.no_open = noDevOpen;
-            initStrParam2.str_device.no_close = noDevClose;
+            serviceInitParam.str_device.no_open = noDevOpen;
+            serviceInitParam.str_device.no_close = noDevClose;
 
             if (AppContext.InstanceAC.SettingTimeMaxSet.Tmout)
             {
                 if (setTime)
                 {
-                    if (!commandAL2.Contains(paramTime))
+                    if (!serviceCommandAL.Contains(paramTime))
                     {
                         paramTime.param1 = Utils.getCurrentTimeForTimeSetCmd();
-                        commandAL2.Insert(0, paramTime);
+                        serviceCommandAL.Insert(0, paramTime);
                     }
                 }
             }
 
-            if (!ControllContext.InstanceCC.isTypeRTN(initStrParam2.adresa) && !ControllContext.InstanceCC.isTypeRITN(initStrParam2.adresa) &&
-                    !commandAL2.Contains(paramClrmx))
+            if (!ControllContext.InstanceCC.isTypeRTN(serviceInitParam.adresa) && !ControllContext.InstanceCC.isTypeRITN(serviceInitParam.adresa) &&
+                    !serviceCommandAL.Contains(paramClrmx))
             {
                 if (AppContext.InstanceAC.SettingTimeMaxSet.Clrmx.Equals("1") && AppContext.InstanceAC.AllowMaxResetCMD)
                 {
-                    commandAL2.Add(paramClrmx);
+                    serviceCommandAL.Add(paramClrmx);
                 }
             }
 
-            if (ControllContext.InstanceCC.isTypeRITN(initStrParam2.adresa))
+            if (ControllContext.InstanceCC.isTypeRITN(serviceInitParam.adresa))
             {
                 if (AppContext.InstanceAC.SettingTimeMaxSet.ClrRemRitn)
                 {
-                    commandAL2.Add(paramClrTam);
+                    serviceCommandAL.Add(paramClrTam);
                 }
             }
 			
-            if (commandAL2.Count == 0)
+            if (serviceCommandAL.Count == 0)
             {
-                if (!Redas.StartRF(AppContext.InstanceAC.CommPort, RedasMeter.eCommand.HelloRF, initStrParam2.adresa, false))
+                if (!Redas.StartRF(AppContext.InstanceAC.CommPort, RedasMeter.eCommand.HelloRF, serviceInitParam.adresa, false))
                 {
                     throw new Exception("Redas");
                 }
             }
             else
             {
-                if (!Redas.StartRF(AppContext.InstanceAC.CommPort, commandAL2 , initStrParam2) )
+                if (!Redas.StartRF(AppContext.InstanceAC.CommPort, serviceCommandAL , serviceInitParam) )
                 {
                     throw new Exception("Redas");
                 }
@@ -367,7 +367,7 @@ namespace app2.dataManipulation
 			}
 			catch (Exception ex)	{
 					singleLine = ex.Message;
-					mainPanel.Invoke( new EventHandler( this.AddData2 ) );	}
+					mainPanel.Invoke( new EventHandler( this.ShowMessageLine ) );	}
 			return null;
 		}
 
@@ -382,7 +382,7 @@ namespace app2.dataManipulation
 				singleLine = data;
 				if (Redas.thread != null)
 				{
-					mainPanel.Invoke( new EventHandler( this.AddData2 ));
+					mainPanel.Invoke( new EventHandler( this.ShowMessageLine ));
 				}
 			}
 			catch (Exception ex)
@@ -390,7 +390,7 @@ namespace app2.dataManipulation
 			}
 		}
 
-		public void AddData2(object s, EventArgs e)
+		public void ShowMessageLine(object s, EventArgs e)
 		{
             // Lines are recognised by content; only lines between START_MEASURE and END_MEASURE
             // count towards progress.
@@ -438,7 +438,7 @@ namespace app2.dataManipulation
 			manualRfSet = true;
 		}
 
-        private void PerformSingleFakeReding(ArrayList al)
+        private void PerformSingleFakeReading(ArrayList al)
         {
             String finalStr = al[0].ToString();
             String upperPath = Directory.GetParent("..").FullName;
@@ -537,26 +537,26 @@ namespace app2.dataManipulation
 			if (str_param.command == RedasMeter.eCommand.DC_ReadActShortCmd || str_param.command == RedasMeter.eCommand.DC_ReadActPass )
 			{
 				 // The read command is appended for the duration of this call and removed again
-				 // right after StartRF, so commandAL1 does not grow across devices; initStrParam
+				 // right after StartRF, so readCommandAL does not grow across devices; readInitParam
 				 // takes over the command of that last entry.
-				 commandAL1.Insert(commandAL1.Count,  str_param );
-				 initStrParam.adresa = str_param.adresa;
+				 readCommandAL.Insert(readCommandAL.Count,  str_param );
+				 readInitParam.adresa = str_param.adresa;
 				if ( str_param.command == RedasMeter.eCommand.DC_ReadActShortCmd )
-					initStrParam.sopen = true;
+					readInitParam.sopen = true;
 				else
-					initStrParam.sopen = false;
+					readInitParam.sopen = false;
 				FileUtilsLib.logMeasureApp("MS:: C:" + str_param.command + ", A: removed, arrayV: " + addrValidated_AL.Count + ", arrayF:" + measureFailed_AL.Count );
  
-				initStrParam.command = ((RedasMeter.STR_PARAM)commandAL1[commandAL1.Count - 1]).command;
-                ControllContext.InstanceCC.markDeviceTempInit(initStrParam.adresa);
+				readInitParam.command = ((RedasMeter.STR_PARAM)readCommandAL[readCommandAL.Count - 1]).command;
+                ControllContext.InstanceCC.markDeviceTempInit(readInitParam.adresa);
 
-				if (!Redas.StartRF(AppContext.InstanceAC.CommPort, commandAL1, initStrParam))
+				if (!Redas.StartRF(AppContext.InstanceAC.CommPort, readCommandAL, readInitParam))
 				{
-					commandAL1.Remove(str_param);
+					readCommandAL.Remove(str_param);
 					throw new Exception("Redas");
 				}
 					
-				commandAL1.Remove(str_param);
+				readCommandAL.Remove(str_param);
             }
             else
             {
@@ -683,7 +683,7 @@ namespace app2.dataManipulation
                             setCommAdaptTmout();
                             return;
                         }
-                        controllContext.serviceCmdResult(commandAL2, str_result.param_komunikace, str_result.command, str_result.result);
+                        controllContext.serviceCmdResult(serviceCommandAL, str_result.param_komunikace, str_result.command, str_result.result);
                         break;
                     case RedasMeter.eCommand.CommAdapterTime:
                     case RedasMeter.eCommand.FindMeter:

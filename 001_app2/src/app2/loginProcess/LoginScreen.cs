@@ -51,8 +51,8 @@ namespace app2.loginProcess
         #region Ponky
 
         private System.Windows.Forms.MainMenu mainMenu2;
-        private System.Windows.Forms.MenuItem menuItem1;
-        private System.Windows.Forms.MenuItem menuItem2;
+        private System.Windows.Forms.MenuItem administrationMI;
+        private System.Windows.Forms.MenuItem closeMI;
         private System.Windows.Forms.MenuItem changeFile;
         private System.Windows.Forms.OpenFileDialog openMlD;
 
@@ -91,8 +91,8 @@ namespace app2.loginProcess
             // mainMenu2
             //
             this.mainMenu2 = new System.Windows.Forms.MainMenu();
-            this.menuItem1 = new System.Windows.Forms.MenuItem();
-            this.menuItem2 = new System.Windows.Forms.MenuItem();
+            this.administrationMI = new System.Windows.Forms.MenuItem();
+            this.closeMI = new System.Windows.Forms.MenuItem();
             this.changeFile = new System.Windows.Forms.MenuItem();
             #endregion
             this.SuspendLayout();
@@ -164,16 +164,16 @@ namespace app2.loginProcess
 
             #region Ponky
             //
-            // menuItem1
+            // administrationMI
             // 
-            this.menuItem1.MenuItems.Add(this.menuItem2);
-            this.menuItem1.MenuItems.Add(this.changeFile);
-            this.menuItem1.Text = LangTags.Administration;
+            this.administrationMI.MenuItems.Add(this.closeMI);
+            this.administrationMI.MenuItems.Add(this.changeFile);
+            this.administrationMI.Text = LangTags.Administration;
             // 
-            // menuItem2
+            // closeMI
             // 
-            this.menuItem2.Text = LangTags.Close;
-            this.menuItem2.Click += new System.EventHandler(this.closeMI_Click);
+            this.closeMI.Text = LangTags.Close;
+            this.closeMI.Click += new System.EventHandler(this.closeMI_Click);
             // 
             // changeFile
             // 
@@ -182,7 +182,7 @@ namespace app2.loginProcess
             //
             // mainMenu2
             //
-            this.mainMenu2.MenuItems.Add(this.menuItem1);
+            this.mainMenu2.MenuItems.Add(this.administrationMI);
             #endregion
             
             // 

@@ -16,9 +16,9 @@ namespace app2.utils
 	{
 		public static Utils instance= new Utils();
 		public const string PARSE_DATE_TIME_DEVICE = "dd.MM.yy;HH:mm:ss";
-		private static readonly string pasrseDateTimeHuman= "dd.M.yyyy H:mm:ss";
-		private static readonly string pasrseDateTimeHumanAlt= "dd.M.yy H:mm:ss";
-		private static readonly string[] pasrseDateTimeHumanA=new string[] {
+		private static readonly string parseDateTimeHuman= "dd.M.yyyy H:mm:ss";
+		private static readonly string parseDateTimeHumanAlt= "dd.M.yy H:mm:ss";
+		private static readonly string[] parseDateTimeHumanA=new string[] {
 			"dd.M.yyyy H:mm:ss",// mono number format X-convert 
 			"dd. M. yyyy H:mm:ss",// mono number format X-convert 
 			"d.M.yy H:mm:ss",// number format X-convert changed numers of digits
@@ -45,7 +45,7 @@ namespace app2.utils
 		public void detectComPortsConnected(ArrayList al){
 			// A null or empty list starts nothing, so comPortsChecked is never called for it.
 			if(al!=null && al.Count>0){
-				addrValidated_AL= al;
+				comPortsToCheck= al;
 				// comPortsResult starts as a copy of the port names, and each entry is replaced by
 				// its result as ports answer.
 				comPortsResult= new ArrayList(al);
@@ -54,11 +54,11 @@ namespace app2.utils
 				communicate();
 			}	
 		}
-		ArrayList addrValidated_AL;
+		ArrayList comPortsToCheck;
 		ArrayList comPortsResult;
 		
 		private void communicate(){
-			redasMeter.StartRF(addrValidated_AL[0].ToString(), str_param);
+			redasMeter.StartRF(comPortsToCheck[0].ToString(), str_param);
 		}
 		
 
@@ -92,9 +92,9 @@ namespace app2.utils
 			try	{
 				switch (str_result.command)	{
 					case RedasMeter.eCommand.SetSilence:{
-						// The head of addrValidated_AL is the port just tried; its position in
+						// The head of comPortsToCheck is the port just tried; its position in
 						// comPortsResult is overwritten with the outcome.
-						int ind= comPortsResult.IndexOf(addrValidated_AL[0].ToString());
+						int ind= comPortsResult.IndexOf(comPortsToCheck[0].ToString());
 						if (str_result.result){
 							comPortsResult[ind]="ok";
 						}else{
@@ -102,8 +102,8 @@ namespace app2.utils
 						}
 						// Removing the head moves to the next port; when the list is empty the
 						// whole result list is passed on once.
-						addrValidated_AL.RemoveAt(0);
-						if(addrValidated_AL.Count>0){
+						comPortsToCheck.RemoveAt(0);
+						if(comPortsToCheck.Count>0){
 							communicate();
 						}else{
 							comPortsChecked(comPortsResult);
@@ -111,14 +111,14 @@ namespace app2.utils
 					}break;
 					case RedasMeter.eCommand.GetValues:
 					case RedasMeter.eCommand.SetTimeOut:{
-						int ind= comPortsResult.IndexOf(addrValidated_AL[0].ToString());
+						int ind= comPortsResult.IndexOf(comPortsToCheck[0].ToString());
 						if (str_result.result){
 							comPortsResult[ind]=AppContext.STRING_OK;
 						}else{
 							comPortsResult[ind]=AppContext.STRING_FAIL;
 						}
-						addrValidated_AL.RemoveAt(0);
-						if(addrValidated_AL.Count>0){
+						comPortsToCheck.RemoveAt(0);
+						if(comPortsToCheck.Count>0){
 							communicate();
 						}else{
 							comPortsChecked(comPortsResult);
@@ -160,7 +160,7 @@ namespace app2.utils
 		}
 		
 		public static string getTimeDateToStr(DateTime dt){
-			try{return dt.ToString(pasrseDateTimeHuman);		
+			try{return dt.ToString(parseDateTimeHuman);		
 			}catch(Exception){
 			return "Err";}
 		}
@@ -168,9 +168,9 @@ namespace app2.utils
 		public static DateTime getTimeDateFromStr(string dtStr){
 			// Tries the four human formats first, then the two-digit-year format; if both fail it
 			// returns tick zero instead of throwing.
-			try{return DateTime.ParseExact(dtStr,Utils.pasrseDateTimeHumanA, null,  DateTimeStyles.None);
+			try{return DateTime.ParseExact(dtStr,Utils.parseDateTimeHumanA, null,  DateTimeStyles.None);
 			}catch(Exception){
-				try{return DateTime.ParseExact(dtStr, Utils.pasrseDateTimeHumanAlt, null);
+				try{return DateTime.ParseExact(dtStr, Utils.parseDateTimeHumanAlt, null);
 				}catch(Exception){
 					return new DateTime(0);
 				}
@@ -302,7 +302,7 @@ namespace app2.utils
 		/// posilam emailem misto na disk - kvuli dymoli - na serveru je na to jiny program
 		/// </summary>
 		/// <returns></returns>
-		bool sendEmail3(SmtpMessage sm, SmtpClient sc, int currentRecursionDepth) {
+		bool sendEmailRetrying(SmtpMessage sm, SmtpClient sc, int currentRecursionDepth) {
 			try	{
 				SendMailResult smt = sc.SendMail(sm);
 				return smt.SendSuccessful;
@@ -310,7 +310,7 @@ namespace app2.utils
 			catch(Exception ex)	{
 				// Up to three retries on exceptions; after that the send counts as failed.
 				if(currentRecursionDepth<3){
-					return sendEmail3(sm, sc, ++currentRecursionDepth);
+					return sendEmailRetrying(sm, sc, ++currentRecursionDepth);
 				}else{
 					string err= ex.Message;
 				}

@@ -24,7 +24,7 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
 
         private List<AppContext.ExportSettingItem> exportIconSettingsList;  //what and how to export
         private AppContext.ExportSettingItem currentExportSettingItem;      //reffers to the current value from exportIconSettingsList
-        private AppContext.ExporadDataDelegate currentExporadDataDelegate;  //reffers to the current delegate from exportIconSettingsList
+        private AppContext.ExportDataDelegate currentExportDataDelegate;  //reffers to the current delegate from exportIconSettingsList
 
         /// <summary>
         /// Returns false while a previous run is still in progress (isProcessing stays true until
@@ -59,9 +59,9 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
             Thread currentExportThread = null;
             foreach(AppContext.ExportSettingItem aesi in exportIconSettingsList)
             {
-                currentExporadDataDelegate = aesi.getExportDelegate();
+                currentExportDataDelegate = aesi.getExportDelegate();
                 stateHolderMy.Message = aesi.Message;
-                currentExportThread = new Thread(() => currentExporadDataDelegate(stateHolderMy));
+                currentExportThread = new Thread(() => currentExportDataDelegate(stateHolderMy));
                 // Adds 300 ms per item, so five exports wait 1.5 s in total.
                 System.Threading.Thread.Sleep(300);
                 currentExportSettingItem = aesi;
@@ -87,7 +87,7 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
         {
             this.displayStateMyI = displayStateMyI;
             IsJobDone = false;
-            AppContext.ExporadDataDelegate aesiD = exportSettingItem.getExportDelegate();
+            AppContext.ExportDataDelegate aesiD = exportSettingItem.getExportDelegate();
             stateHolderMy.Message = exportSettingItem.Message;
 
             Thread singleExportationThread = new Thread(() => {
@@ -101,10 +101,10 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
             return true;
         }
 
-        public void launchSingleExport(AppContext.ExporadDataDelegate exporadDataDelegate, StateHolderMy stateHolderMy) {
-            Thread exporadToRun = new Thread(() => exporadDataDelegate(stateHolderMy));
-            exporadToRun.Start();
-            exporadToRun.Join();
+        public void launchSingleExport(AppContext.ExportDataDelegate exportDataDelegate, StateHolderMy stateHolderMy) {
+            Thread exportToRun = new Thread(() => exportDataDelegate(stateHolderMy));
+            exportToRun.Start();
+            exportToRun.Join();
             stateHolderMy.IsAllDone = true;
             IsJobDone = true;
             currentExportSettingItem = null;
@@ -156,7 +156,7 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
             get
             {
                 bool jobIsDone;
-                lock (_locker)
+                lock (_jobDoneLocker)
                 {
                     jobIsDone = isJobDone;
                 }
@@ -164,7 +164,7 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
             }
             set
             {
-                lock (_locker)
+                lock (_jobDoneLocker)
                 {
                     isJobDone = value;
                 }
@@ -175,23 +175,23 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
         {
             get
             {
-                bool rett;
-                lock (_locker2)
+                bool processing;
+                lock (_processingLocker)
                 {
-                    rett = isProcessing;
+                    processing = isProcessing;
                 }
-                return rett;
+                return processing;
             }
             set
             {
-                lock (_locker2)
+                lock (_processingLocker)
                 {
                     isProcessing = value;
                 }
             }
         }
-        private readonly object _locker = new object();
-        private readonly object _locker2 = new object();
+        private readonly object _jobDoneLocker = new object();
+        private readonly object _processingLocker = new object();
         private StringBuilder sb = new StringBuilder();
 
     }

@@ -12,7 +12,7 @@ namespace app2.dataManipulation {
     /// one error label through two dictionaries keyed by the same NumericUpDown, so both must stay
     /// in step.
     /// </summary>
-    class SettngsWindow : Form {
+    class SettingsWindow : Form {
 
         private Button okBT, saveBT, cancelBT, restoreDefBT;
         private NumericUpDown timeSetNum, timeWarningNum, backFlowNum, consumpDiffNum, removeWmNum;
@@ -34,7 +34,7 @@ namespace app2.dataManipulation {
         /// setMapping runs after layout because it reads the finished controls and writes their
         /// ranges, values and error-label hints.
         /// </summary>
-        public SettngsWindow() {
+        public SettingsWindow() {
             SuspendLayout();
             initGUI();
             ResumeLayout(true);
@@ -47,7 +47,7 @@ namespace app2.dataManipulation {
             this.AutoScroll = true;
             // Vertical position shared by the four buttons below the input rows; the form is 440
             // high, so rows must end above 360.
-            int curryy = 360;
+            int buttonsY = 360;
 
             Size = new Size(480, 440);
 
@@ -56,21 +56,21 @@ namespace app2.dataManipulation {
 
             okBT = new Button();
             okBT.Click += okBT_Click;
-            okBT.Location = new Point(10, curryy);
+            okBT.Location = new Point(10, buttonsY);
             okBT.Size = new Size(100, 30);
             okBT.Text = "OK";
             Controls.Add(okBT);
 
             saveBT = new Button();
             saveBT.Click += saveBT_Click;
-            saveBT.Location = new Point(120, curryy);
+            saveBT.Location = new Point(120, buttonsY);
             saveBT.Size = new Size(100, 30);
             saveBT.Text = LangTags.Save;
             Controls.Add(saveBT);
 
             cancelBT = new Button();
             cancelBT.Click += cancelBT_Click;
-            cancelBT.Location = new Point(230, curryy);
+            cancelBT.Location = new Point(230, buttonsY);
             cancelBT.Size = new Size(100, 30);
             cancelBT.Text = LangTags.Cancel;
             cancelBT.DialogResult = DialogResult.Cancel;
@@ -78,7 +78,7 @@ namespace app2.dataManipulation {
 
             restoreDefBT = new Button();
             restoreDefBT.Click += restoreDef_Click;
-            restoreDefBT.Location = new Point(340, curryy);
+            restoreDefBT.Location = new Point(340, buttonsY);
             restoreDefBT.Size = new Size(100, 30);
             restoreDefBT.Text = LangTags.RestoreDefault;
             Controls.Add(restoreDefBT);
