@@ -10,16 +10,13 @@ namespace app2
 {
     static class Program
     {
-        private static bool flag1;
-        private static bool flag2;
-
         [STAThread]
         static void Main()
         {
             try
             {
                 CultureInfo ci = new CultureInfo("pl-PL");
-                System.Threading.Thread.CurrentThread.CurrentUICulture = ci;
+                Thread.CurrentThread.CurrentUICulture = ci;
                 ControllContext.setCurrentWorkingDirectory();
                 ControllContext.InstanceCC.initControllContext();
 
@@ -28,9 +25,9 @@ namespace app2
                 Application.Run(ControllContext.InstanceCC.LoginScreen);
 
             }
-            catch (Exception e1)
+            catch (Exception e)
             {
-                FileUtilsLib.logMeasureApp("Message:  " + e1.Message + "\r\nStackTrace: " + e1.StackTrace);
+                FileUtilsLib.logMeasureApp("Message:  " + e.Message + "\r\nStackTrace: " + e.StackTrace);
 
                 DialogResult result = MessageBox.Show(storageUtils.Properties.LangTags.InternalErrOccured + ". "+storageUtils.Properties.LangTags.QuitAppQ, storageUtils.Properties.LangTags.Error, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                 if (result == DialogResult.Yes)

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Windows.Forms;
 using app2.utils;
 using System.IO.Ports;
+using Redas.All.ClassLibrary.Comunication;
 using app2.dataManipulation;
 using storageUtils.Properties;
 
@@ -22,10 +23,10 @@ namespace app2.contextContr
 
         ArrayList comPortsAL;
 
-        Redas.All.ClassLibrary.Comunication.RedasMeter Redas;
-        Redas.All.ClassLibrary.Comunication.RedasMeter.STR_RESULT str_result;
-        Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM str_param;
-        Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM str_paramService;
+        RedasMeter Redas;
+        RedasMeter.STR_RESULT str_result;
+        RedasMeter.STR_PARAM str_param;
+        RedasMeter.STR_PARAM str_paramService;
 
         public delegate void MeasureProcessing(string s);
 
@@ -57,16 +58,16 @@ namespace app2.contextContr
         /// handler, so only one communication may run at a time.
         /// </summary>
         private AdapterCheck() {
-            Redas = new Redas.All.ClassLibrary.Comunication.RedasMeter();
-            Redas.ResultEvent += new Redas.All.ClassLibrary.Comunication.RedasMeter.ResultDelegat(Result);
+            Redas = new RedasMeter();
+            Redas.ResultEvent += new RedasMeter.ResultDelegat(Result);
 
-            str_param = new Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM();
+            str_param = new RedasMeter.STR_PARAM();
 
             // str_param is reserved for DETECT; service commands use the separate str_paramService
             // so a detect does not overwrite the pending command.
-            str_param.command = global::Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.DETECT;
+            str_param.command = RedasMeter.eCommand.DETECT;
 
-            str_paramService = new Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM();
+            str_paramService = new RedasMeter.STR_PARAM();
             str_paramService.heslo = "DEVICE_PASSWORD_PLACEHOLDER";
 
             contMeasureDelegateService = new AppContext.ContMeasureDelegate(performServiceCmd);
@@ -134,7 +135,7 @@ namespace app2.contextContr
         public void setAdapterTimeout() {
             // StartRF returning false means the request was not started and no Result event will
             // follow, so an exception is thrown instead of waiting.
-            if (!Redas.StartRF(AppContext.InstanceAC.CommPort, global::Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.ADAPTER_TIMEOUT_WRITE, AppContext.InstanceAC.TimeoutCommAdapter, false))
+            if (!Redas.StartRF(AppContext.InstanceAC.CommPort, RedasMeter.eCommand.ADAPTER_TIMEOUT_WRITE, AppContext.InstanceAC.TimeoutCommAdapter, false))
             {
                 throw new Exception("Redas");
             }
@@ -142,7 +143,7 @@ namespace app2.contextContr
 
 
         //initial step of service command
-        public void initServiceCmd(Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand redasCmd, Panel p, ArrayList addrAL)
+        public void initServiceCmd(RedasMeter.eCommand redasCmd, Panel p, ArrayList addrAL)
         {
             panel = p;
             tempAL = addrAL;
@@ -191,18 +192,18 @@ namespace app2.contextContr
             evaluateParams(str_paramService.command);
         }
 
-        private void evaluateParams(Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand redasCmd)
+        private void evaluateParams(RedasMeter.eCommand redasCmd)
         {
             switch (redasCmd)
             {
-                case global::Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.TIME_SET:
+                case RedasMeter.eCommand.TIME_SET:
                     // Only TIME_SET needs a parameter, filled with the current time just before
                     // each send so every device gets a fresh value.
                     str_paramService.param1 = Utils.getCurrentTimeForTimeSetCmd();
                     break;
-                case global::Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.RESET:
+                case RedasMeter.eCommand.RESET:
                     break;
-                case global::Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.DEVICE_ADRESS_CHANGE:
+                case RedasMeter.eCommand.DEVICE_ADRESS_CHANGE:
                     break;
                 default:
                     break;
@@ -235,7 +236,7 @@ namespace app2.contextContr
         }
 
 
-        public void Result(Redas.All.ClassLibrary.Comunication.RedasMeter.STR_RESULT data)
+        public void Result(RedasMeter.STR_RESULT data)
         {
             try
             {
@@ -257,7 +258,7 @@ namespace app2.contextContr
 
             switch (str_result.command)
 	        {
-                case global::Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.ADAPTER_TIMEOUT_WRITE:
+                case RedasMeter.eCommand.ADAPTER_TIMEOUT_WRITE:
                     // Timeout writes also come from detectAdapter, outside a measurement; then
                     // nothing further is started.
                     if (ControllContext.InstanceCC.MeasureInProgress)
@@ -265,7 +266,7 @@ namespace app2.contextContr
                         contMeasureDelegate(tempAL);
                     }
                     break;
-                case global::Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.DETECT:
+                case RedasMeter.eCommand.DETECT:
 
                     if (detect)
                     {
@@ -331,9 +332,9 @@ namespace app2.contextContr
 
                     break;
                     //ostatni servisni prikazy
-                case global::Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.TIME_SET:
-                case global::Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.RESET:
-                case global::Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.DEVICE_ADRESS_CHANGE:
+                case RedasMeter.eCommand.TIME_SET:
+                case RedasMeter.eCommand.RESET:
+                case RedasMeter.eCommand.DEVICE_ADRESS_CHANGE:
                     ControllContext.InstanceCC.serviceSingleCmdResult(str_result.param_komunikace, str_result.command, str_result.result);
                     
                     // Service commands chain through result events: each TIME_SET, RESET or

@@ -303,9 +303,9 @@ namespace app2.contextContr
         String fileML = null;
 
 
-        private Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM paramTime;
-        private Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM paramClrmx;
-        private Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM paramClrTam;
+        private STR_PARAM paramTime;
+        private STR_PARAM paramClrmx;
+        private STR_PARAM paramClrTam;
 
 
         public class SettingsData
@@ -525,15 +525,15 @@ namespace app2.contextContr
         public static readonly char[] FILTER_NON_ZERO = {'1', '2', '3', '4', '5', '6', '7', '8', '9'};
         public static readonly Dictionary<eCommand, string> RedasCmdDesc = new Dictionary<eCommand, string>()
         {
-            {eCommand.clrmx, storageUtils.Properties.LangTags.MaximumZeroing},
-            {eCommand.settim, storageUtils.Properties.LangTags.TimeSetting},
-            {eCommand.read, storageUtils.Properties.LangTags.Reading},
-            {eCommand.fastread, storageUtils.Properties.LangTags.SpeedReading},
-            {eCommand.rfinfo, storageUtils.Properties.LangTags.FindRFAdapterVersion},
-            {eCommand.rfparams, storageUtils.Properties.LangTags.FindRFAdapterSetting},
-            {eCommand.close, storageUtils.Properties.LangTags.ChannelClosing},
-            {eCommand.timeout, storageUtils.Properties.LangTags.TimeoutSetting},
-            {eCommand.clrtam, storageUtils.Properties.LangTags.IndicatorRemovalZeroing}
+            {eCommand.clrmx, LangTags.MaximumZeroing},
+            {eCommand.settim, LangTags.TimeSetting},
+            {eCommand.read, LangTags.Reading},
+            {eCommand.fastread, LangTags.SpeedReading},
+            {eCommand.rfinfo, LangTags.FindRFAdapterVersion},
+            {eCommand.rfparams, LangTags.FindRFAdapterSetting},
+            {eCommand.close, LangTags.ChannelClosing},
+            {eCommand.timeout, LangTags.TimeoutSetting},
+            {eCommand.clrtam, LangTags.IndicatorRemovalZeroing}
         }; 
 
         public static readonly Dictionary<String, Object[]> ERR_BATTERY_LOW = new Dictionary<String, Object[]>
@@ -610,21 +610,21 @@ namespace app2.contextContr
 
         private void initServiceCmds()
         {
-            paramTime = new Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM();
-            paramTime.command = Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.settim;
+            paramTime = new STR_PARAM();
+            paramTime.command = eCommand.settim;
             paramTime.heslo = DEFAULT_PASS_STAR;
             paramTime.str_device.no_open = true;
             paramTime.str_device.no_close = false;
 
 
-            paramClrmx = new Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM();
-            paramClrmx.command = Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.clrmx;
+            paramClrmx = new STR_PARAM();
+            paramClrmx.command = eCommand.clrmx;
             paramClrmx.heslo = DEFAULT_PASS_STAR;
             paramClrmx.str_device.no_open = true;
             paramClrmx.str_device.no_close = false;
 
-            paramClrTam = new Redas.All.ClassLibrary.Comunication.RedasMeter.STR_PARAM();
-            paramClrTam.command = Redas.All.ClassLibrary.Comunication.RedasMeter.eCommand.clrtam;
+            paramClrTam = new STR_PARAM();
+            paramClrTam.command = eCommand.clrtam;
             paramClrTam.heslo = DEFAULT_PASS_1;
             paramClrTam.str_device.no_open = true;
             paramClrTam.str_device.no_close = false;
@@ -935,7 +935,7 @@ namespace app2.contextContr
         {
             get
             {
-                return ((MenuItem)shortCmdOnMI).Checked;
+                return shortCmdOnMI.Checked;
             }
             set
             {
@@ -1054,8 +1054,8 @@ namespace app2.contextContr
             set
             {
                 this.loginPassword = value;
-                passwdSHA1Hash = app2.dataManipulation.CryptoUtils.getSHA1Hash(this.loginPassword);
-                passwdMD5Crypt = app2.dataManipulation.CryptoUtils.getMD5Hash(this.loginPassword);
+                passwdSHA1Hash = CryptoUtils.getSHA1Hash(this.loginPassword);
+                passwdMD5Crypt = CryptoUtils.getMD5Hash(this.loginPassword);
             }
         }
         public FileInfo SaveStateFI

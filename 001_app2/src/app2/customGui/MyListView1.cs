@@ -29,7 +29,7 @@ namespace app2.customGui
             this.FullRowSelect = true;
             this.Columns.Add(column1);
             this.Columns.Add(column2);            
-            this.Anchor = ((System.Windows.Forms.AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right)));
+            this.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             continueSet(setCheckBoxProp);
             this.ResumeLayout(false);            
             this.Dock = DockStyle.Fill;            
@@ -50,7 +50,7 @@ namespace app2.customGui
             this.Columns.Add(column1);
             this.Columns.Add(column2);
             this.Columns.Add(column3);
-            this.Anchor = ((System.Windows.Forms.AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right)));
+            this.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             continueSet(setCheckBoxProp);
             this.ResumeLayout(false);
             this.Dock = DockStyle.Fill;
@@ -75,7 +75,7 @@ namespace app2.customGui
             this.Columns.Add(column3);
             this.Columns.Add(column4);
             this.Dock = DockStyle.Top;
-            this.Anchor = (((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right);
+            this.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.Activation = ItemActivation.Standard;                                  
             this.ResumeLayout(false);            
             continueSet(setCheckBoxProp);
@@ -104,7 +104,7 @@ namespace app2.customGui
             this.Columns.Add(column4);
             this.Columns.Add(column5);
             this.Dock = DockStyle.Top;
-            this.Anchor = (((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right);
+            this.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.Activation = ItemActivation.Standard;
             this.ResumeLayout(false);
             continueSet(setCheckBoxProp);
@@ -181,8 +181,8 @@ namespace app2.customGui
         public void SetData(String c1, String c2) {                        
             this.BeginUpdate();
             this.Items.Clear();
-            ListViewItem lvi1 = new ListViewItem(new String[] { c1, c2 });
-            this.Items.Add(lvi1);
+            ListViewItem lvi = new ListViewItem(new String[] { c1, c2 });
+            this.Items.Add(lvi);
             this.EndUpdate();
         }
 
@@ -259,9 +259,9 @@ namespace app2.customGui
 
         private int sumCols() {
             int sum = 0;
-            foreach (ColumnHeader lvi in Columns)
+            foreach (ColumnHeader column in Columns)
             {
-                sum += lvi.Width;
+                sum += column.Width;
             }
             return sum;
         }        
@@ -322,14 +322,12 @@ namespace app2.customGui
                 }
                 public int Compare(Object x, Object y)
                 {
-                    SortWrapper swap1 = (SortWrapper)x;
-                    SortWrapper swap2 = (SortWrapper)y;
-                    String strSwap1 = swap1.sortItem.SubItems[swap1.sortColumn].Text;
-                    String strSwap2 = swap2.sortItem.SubItems[swap2.sortColumn].Text;
+                    String textX = ((SortWrapper)x).Text;
+                    String textY = ((SortWrapper)y).Text;
                     // Throws if a row has fewer subitems than the clicked column. For example, a
                     // row added with AddData(c1, c2) in a three-column list fails when the third
                     // column is clicked.
-                    return strSwap1.CompareTo(strSwap2) * (ascending ? 1 : -1);
+                    return textX.CompareTo(textY) * (ascending ? 1 : -1);
                 }
             }
 

@@ -29,9 +29,6 @@ namespace app2.dataManipulation
             RijndaelManaged aes =
                 new RijndaelManaged();
 
-            aes =
-                    new RijndaelManaged();
-
 
             aes.Mode = CipherMode.CFB;
             aes.Padding = PaddingMode.Zeros;

@@ -681,7 +681,7 @@ namespace app2.dataManipulation
 
             id = doc.CreateAttribute("deviceType");
             // An empty or null type is written as the "?????" placeholder.
-            id.Value = (deviceType == null || deviceType == "") ? "?????" : deviceType;
+            id.Value = (deviceType == null || deviceType == "") ? AppContext.DEVICE_TYPE_UNKNOWN : deviceType;
             meas.Attributes.Append(id);
 
             XmlElement values = doc.CreateElement("values");

@@ -195,7 +195,7 @@ namespace app2.dataManipulation
         {
             DirectoryInfo di = FileUtilsLib.prepareMeasureDataMeasuresSave();
             // Only the path is built and returned here; this method does not create a file at it.
-            string measureWithBackupTempFile = di.FullName + Path.DirectorySeparatorChar + fileNameStr + "_all_";
+            string measureWithBackupTempFile = di.FullName + Path.DirectorySeparatorChar + fileNameStr + AppContext.STATE_APP_DEV_COUNT_SEPARATOR;
             // Only this login's saves: another login that starts with this one keeps its own.
             FileInfo[] fileList = di.GetFiles(fileNameStr + "_all_*");
 
@@ -799,7 +799,7 @@ namespace app2.dataManipulation
                 // "?????" gets its own builder so the unknown-device bucket always has one. Its
                 // reduced-codes entry must still exist in DeviceReducedCodesD or the header lookup
                 // throws.
-                htTypeToSB.Add("?????", new StringBuilder());
+                htTypeToSB.Add(AppContext.DEVICE_TYPE_UNKNOWN, new StringBuilder());
                 Dictionary<string, string[][]> reducedMeasureNamesMap = AppContext.InstanceAC.DeviceReducedCodesD;
                 StringBuilder EntireSB = new StringBuilder();
                 bool firstRowPrinted = false;
@@ -811,7 +811,7 @@ namespace app2.dataManipulation
                     {
                         DeviceMO dmo = (DeviceMO)htDO[deviceID];
                         // A versioned type is kept under its base type, an unknown one under "?????".
-                        string devType = ControllContext.InstanceCC.getIfModifiedID(dmo.DeviceType, reducedMeasureNamesMap) ?? "?????";
+                        string devType = ControllContext.InstanceCC.getIfModifiedID(dmo.DeviceType, reducedMeasureNamesMap) ?? AppContext.DEVICE_TYPE_UNKNOWN;
                         // The reduced export ignores the caller's status choice and uses the fixed
                         // Exported limit. It also does not mark devices as exported afterwards.
                         if ((int)dmo.MeasureStatus < (int)MeasureStatus.Exported)
@@ -830,7 +830,7 @@ namespace app2.dataManipulation
                                 // null builder was stored.
                                 if ((sbTemp = htTypeToSB[devType]) != null)
                                 {
-                                    if (string.Compare(devType, "?????", true) == 0 || reducedMeasureNamesMap[devType] == null)
+                                    if (string.Compare(devType, AppContext.DEVICE_TYPE_UNKNOWN, true) == 0 || reducedMeasureNamesMap[devType] == null)
                                     {
                                         sbTemp.Append("????? ; ");
                                         sbTemp.Append(dmo.DeviceID + " ; ");
@@ -974,14 +974,14 @@ namespace app2.dataManipulation
             // The placeholder type "?????" is written as "Manual" in file names, since '?' cannot
             // appear in Windows file names.
             return new FileStream(FileUtilsLib.prepareMeasureDataMeasuresExport_NEW().FullName + Path.DirectorySeparatorChar + loginNameTemp +
-                                     "_" + (devType.CompareTo("?????") == 0 ? "Manual" : devType) + "_" + fileTypeName +
+                                     "_" + (devType.CompareTo(AppContext.DEVICE_TYPE_UNKNOWN) == 0 ? AppContext.DEVICE_MEASURE_MANUAL : devType) + "_" + fileTypeName +
                                      "__" + dateFormat + (isEncryptionOff() ? ".txt" : ".bin"), FileMode.Create);
         }
 
         static StreamWriter getFileNameTxt(string dateFormat, string loginNameTemp, string devType)
         {
             return new StreamWriter(FileUtilsLib.prepareMeasureDataMeasuresExport_NEW().FullName + Path.DirectorySeparatorChar + loginNameTemp +
-                                     "_" + (devType.CompareTo("?????") == 0 ? "Manual" : devType) + "_" + dateFormat + "_text.txt");
+                                     "_" + (devType.CompareTo(AppContext.DEVICE_TYPE_UNKNOWN) == 0 ? AppContext.DEVICE_MEASURE_MANUAL : devType) + "_" + dateFormat + "_text.txt");
         }
 
         static void printFileHeader(StringBuilder sb)
@@ -1132,7 +1132,7 @@ namespace app2.dataManipulation
             string timeDateStr = Utils.getTimeDateToStr(dmo.DateTimeO);
             // The row shows "?????" as the type; the device keeps its own type, which the per-type
             // builders and file names are keyed on.
-            string deviceType = "?????";
+            string deviceType = AppContext.DEVICE_TYPE_UNKNOWN;
 
             StringBuilder sb = new StringBuilder();
             sb.Append(" ; ");
@@ -1412,7 +1412,7 @@ namespace app2.dataManipulation
                 Array.Sort(fiArr, delegate(FileInfo tb1, FileInfo tb2) { return tb2.CreationTime.CompareTo(tb1.CreationTime); });
                 foreach (FileInfo fi in fiArr)
                 {
-                    if (fi.Name.StartsWith(loginName + "_all_"))
+                    if (fi.Name.StartsWith(loginName + AppContext.STATE_APP_DEV_COUNT_SEPARATOR))
                     {
                         measuresAL.Add(fi);
                     }

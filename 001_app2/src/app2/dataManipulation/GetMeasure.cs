@@ -30,7 +30,6 @@ namespace app2.dataManipulation
 		const bool FAKE_READING = false;
 
 		bool started;
-		bool started2;
 		string singleLine;
 
         MainPanel mainPanel;
@@ -98,7 +97,6 @@ namespace app2.dataManipulation
             RedasTMOUT.ResultEvent += new RedasMeter.ResultDelegat(Result_TMOUT);
 
 			started = false;
-			started2 = false;
 
             setReadCommandBlock();
             setServiceCommandBlock();
@@ -108,10 +106,6 @@ namespace app2.dataManipulation
         void setReadCommandBlock()
         {
             readCommandAL = new ArrayList();
-
-            readInitParam = new RedasMeter.STR_PARAM();
-            readInitParam.command = RedasMeter.eCommand.CommAdapterTime;
-            readInitParam.param1 = "02";
 
             readInitParam = new RedasMeter.STR_PARAM();	
             readInitParam.command = RedasMeter.eCommand.DC_ReadAct;

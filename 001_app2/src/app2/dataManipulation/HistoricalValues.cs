@@ -10,13 +10,11 @@ namespace app2.dataManipulation
     class HistoricalValues
     {
         private System.Collections.Hashtable historyDevicesHT;
-        private Dictionary<String, String> tempD;
 
 
         public HistoricalValues()
         {
             historyDevicesHT = new System.Collections.Hashtable();
-            tempD = new Dictionary<string, string>();
         }
 
         public void addHistoricalDevice(String idDevice)
@@ -28,7 +26,7 @@ namespace app2.dataManipulation
 
         public void addValue(String idDevice, String code, String value)
         {
-            tempD = (Dictionary<String, String>)historyDevicesHT[idDevice];
+            Dictionary<String, String> tempD = (Dictionary<String, String>)historyDevicesHT[idDevice];
             // Throws on a duplicate code for the device, and fails with a null reference if the
             // device was never registered.
             tempD.Add(code, value);
@@ -42,7 +40,7 @@ namespace app2.dataManipulation
 
         public String getValue(String idDevice, String code)
         {
-            tempD = (Dictionary<String, String>)historyDevicesHT[idDevice];
+            Dictionary<String, String> tempD = (Dictionary<String, String>)historyDevicesHT[idDevice];
             // Throws KeyNotFoundException when the device has no value for this code.
             return tempD[code];
         }

@@ -379,17 +379,13 @@ namespace app2.dataManipulation {
             }
         }
         /// <summary>
-        /// Temporary result for validate, kept as a field.
-        /// </summary>
-        bool tempBl;
-        /// <summary>
         /// Checks every field instead of stopping at the first failure, so each invalid field gets
         /// its error text. Labels of valid fields are left as they were.
         /// </summary>
         private bool validate() {
             bool valid = true;
             foreach (NumericUpDown nud in mappingNudStructD.Keys) {
-                tempBl = mappingNudStructD[nud].validateVal(getVal(nud.Value));
+                bool tempBl = mappingNudStructD[nud].validateVal(getVal(nud.Value));
                 valid &= tempBl;
                 if (!tempBl) {
                     mappingNudLbD[nud].Text = STR_WRONG_VAL;

@@ -96,9 +96,9 @@ namespace app2.utils
 						// comPortsResult is overwritten with the outcome.
 						int ind= comPortsResult.IndexOf(comPortsToCheck[0].ToString());
 						if (str_result.result){
-							comPortsResult[ind]="ok";
+							comPortsResult[ind]=AppContext.STRING_OK;
 						}else{
-							comPortsResult[ind]="fail";
+							comPortsResult[ind]=AppContext.STRING_FAIL;
 						}
 						// Removing the head moves to the next port; when the list is empty the
 						// whole result list is passed on once.
@@ -223,7 +223,7 @@ namespace app2.utils
 			// Input is hex; only values 1 to 254 are accepted, and the result is always two hex
 			// digits, e.g. "a" gives "0A".
 			ushort us= Convert.ToUInt16(hexStr, 16);
-			if(us>254 || us<1){
+			if(us>AppContext.TIMEOUT_MAX || us<AppContext.TIMEOUT_MIN){
 				return null;
 			}
 			hexStr= us.ToString("X");
@@ -238,7 +238,7 @@ namespace app2.utils
 		
 		public static int getDevCount(string filePath){
 			try{
-				string[] strs= Regex.Split(filePath, "_all_");
+				string[] strs= Regex.Split(filePath, AppContext.STATE_APP_DEV_COUNT_SEPARATOR);
 				// Takes the number after the last "_all_"; returns -1 if it is missing or not an
 				// integer.
 				return int.Parse(strs[strs.Length-1]);
@@ -282,7 +282,7 @@ namespace app2.utils
 			if(tz.IsDaylightSavingTime(dt)){
 				dt= dt.AddHours(-1);
 			}
-			return String.Format("{0:dd MM yy HH mm ss}", dt);
+			return String.Format(AppContext.PARSE_DATE_TIME_DEVICE, dt);
 		}
 		
 		#endregion
@@ -307,12 +307,10 @@ namespace app2.utils
 				SendMailResult smt = sc.SendMail(sm);
 				return smt.SendSuccessful;
 			}
-			catch(Exception ex)	{
+			catch(Exception)	{
 				// Up to three retries on exceptions; after that the send counts as failed.
 				if(currentRecursionDepth<3){
-					return sendEmailRetrying(sm, sc, ++currentRecursionDepth);
-				}else{
-					string err= ex.Message;
+					return sendEmailRetrying(sm, sc, currentRecursionDepth + 1);
 				}
 			}
 			return false;
@@ -322,9 +320,9 @@ namespace app2.utils
 		
 		
 		#region Ordering dictionary
-		public static List<System.Collections.DictionaryEntry> sortAddressMODictionary(Hashtable allDevicesLocationHT){
-			List<System.Collections.DictionaryEntry> entries = new List<System.Collections.DictionaryEntry>(allDevicesLocationHT.Count);
-			foreach (System.Collections.DictionaryEntry kv in allDevicesLocationHT) {
+		public static List<DictionaryEntry> sortAddressMODictionary(Hashtable allDevicesLocationHT){
+			List<DictionaryEntry> entries = new List<DictionaryEntry>(allDevicesLocationHT.Count);
+			foreach (DictionaryEntry kv in allDevicesLocationHT) {
 				entries.Add(kv);
 			}
 			// Entries whose value is not comparable compare equal, so their order is not defined
