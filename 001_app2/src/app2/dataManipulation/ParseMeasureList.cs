@@ -45,7 +45,7 @@ namespace app2.dataManipulation {
             xd.XmlResolver = null;
             xd.LoadXml(xmldoc);
             XmlNode docNode = xd.DocumentElement;
-            ChildDisplay(docNode, 0);
+            parseNode(docNode, 0);
             ControllContext.InstanceCC.setFrameTitle(cityStr);
             return addrMO_HT;
         }
@@ -67,7 +67,7 @@ namespace app2.dataManipulation {
                         string valAllowPlainExport = attrCol.GetNamedItem("allowPlainExport").Value;
                         // Only the exact value "1" enables plain export; empty or any other value
                         // disables it.
-                        bool allowPlainExportBl = string.IsNullOrEmpty(valAllowPlainExport) ? false : valAllowPlainExport.Equals("1") ? true : false;
+                        bool allowPlainExportBl = valAllowPlainExport == "1";
                         InstanceAC.TurnEncryptionOffByMeasure.Enabled = allowPlainExportBl;
                         InstanceAC.TurnEncryptionOffByMeasure.Checked = allowPlainExportBl;
                     }
@@ -87,7 +87,7 @@ namespace app2.dataManipulation {
                 }
                 
             }
-            ChildDisplay(docNode, 0);
+            parseNode(docNode, 0);
             ControllContext.InstanceCC.setFrameTitle(cityStr);
             // Runs after parsing so the input-file setting overrides whatever the root attribute
             // set.
@@ -104,10 +104,8 @@ namespace app2.dataManipulation {
         /// Walks the tree recursively; each "measures" element sets the city, adds its addresses,
         /// and reads the email info from the owning document.
         /// </summary>
-        private static void ChildDisplay(XmlNode xnod, int level) {
+        private static void parseNode(XmlNode xnod, int level) {
             XmlNode xTemp;
-
-            AddrMO addrUserActual = null;
 
             if (xnod.NodeType == XmlNodeType.Element) {
                 XmlNamedNodeMap attrCol = xnod.Attributes;
@@ -117,7 +115,7 @@ namespace app2.dataManipulation {
                     }
                     processAddr(xnod);
                     EmailUtilsMy.DestinationEmailInfo emailInfo = new EmailUtilsMy.DestinationEmailInfo();
-                    XmlDocument xdoc = (XmlDocument)xnod.OwnerDocument;
+                    XmlDocument xdoc = xnod.OwnerDocument;
                     InstanceAC.DestinationEmailInfo = EmailUtilsMy.EmailInfoXML.parseEmailInfoElm(xdoc, emailInfo);
                 }
 
@@ -125,12 +123,7 @@ namespace app2.dataManipulation {
             }
             if (xnod.HasChildNodes) {
                 for (xTemp = xnod.FirstChild; xTemp != null; xTemp = xTemp.NextSibling) {
-                    // Both branches recurse the same way.
-                    if (addrUserActual != null) {
-                        ChildDisplay(xTemp, level + 1);
-                    } else {
-                        ChildDisplay(xTemp, level + 1);
-                    }
+                    parseNode(xTemp, level + 1);
                 }
             }
         }
@@ -183,11 +176,11 @@ namespace app2.dataManipulation {
                                         addrMO = newAddrMO();
                                         addrMO.FlatNumber = addrMO.FloorNumber = addrMO.FirstName = addrMO.LastName = "";
                                     }
-                                    procesDevices(xnodWorking, addrMO, attrCol);
+                                    processDevices(xnodWorking, addrMO, attrCol);
                                 } else if (xnodWorking.Name.CompareTo("subject") == 0) {
                                     // Each subject gets a new record with the current address
                                     // parts.
-                                    procesSubject(xnodWorking, newAddrMO());
+                                    processSubject(xnodWorking, newAddrMO());
                                 }
                             }
                         }
@@ -207,7 +200,7 @@ namespace app2.dataManipulation {
             return addrMO;
         }
 
-        private static void procesSubject(XmlNode xnodWorking, AddrMO addrMO) {
+        private static void processSubject(XmlNode xnodWorking, AddrMO addrMO) {
             XmlNamedNodeMap attrCol = xnodWorking.Attributes;
             // flat_no and last_name are required here; first_name and floor_no default to an empty
             // string.
@@ -218,7 +211,7 @@ namespace app2.dataManipulation {
             addrMO.LastName = attrCol.GetNamedItem("last_name").Value;
             for (xnodWorking = xnodWorking.FirstChild; xnodWorking != null; xnodWorking = xnodWorking.NextSibling) {
                 if (xnodWorking.Name.CompareTo("device") == 0) {
-                    procesDevices(xnodWorking, addrMO, attrCol);
+                    processDevices(xnodWorking, addrMO, attrCol);
                 }
             }
 
@@ -227,7 +220,7 @@ namespace app2.dataManipulation {
 
 
 
-        static void procesDevices(XmlNode xnodWorking, AddrMO addrMO, XmlNamedNodeMap mapAttributes) {
+        static void processDevices(XmlNode xnodWorking, AddrMO addrMO, XmlNamedNodeMap mapAttributes) {
             // The passed attribute map is replaced by the device's own attributes.
             mapAttributes = xnodWorking.Attributes;
 
@@ -256,33 +249,33 @@ namespace app2.dataManipulation {
                         // The last character of the element name picks the channel codes; names
                         // ending in anything other than 1 to 4 pass null codes.
                         char actualCharOrd = xNodWork.Name.ToCharArray()[xNodWork.Name.Length - 1];
-                        string strCh, s1, s2;
-                        strCh = s1 = s2 = null;
+                        string strCh, newValCode, deviceIDCode;
+                        strCh = newValCode = deviceIDCode = null;
                         switch (actualCharOrd) {
                             case '1':
                             strCh = "9.8.1";
-                            s1 = "9.8.1.1";
-                            s2 = "9.8.1.2";
+                            newValCode = "9.8.1.1";
+                            deviceIDCode = "9.8.1.2";
                             break;
                             case '2':
                             strCh = "9.8.2";
-                            s1 = "9.8.2.1";
-                            s2 = "9.8.2.2";
+                            newValCode = "9.8.2.1";
+                            deviceIDCode = "9.8.2.2";
                             break;
                             case '3':
                             strCh = "9.8.3";
-                            s1 = "9.8.3.1";
-                            s2 = "9.8.3.2";
+                            newValCode = "9.8.3.1";
+                            deviceIDCode = "9.8.3.2";
                             break;
                             case '4':
                             strCh = "9.8.4";
-                            s1 = "9.8.4.1";
-                            s2 = "9.8.4.2";
+                            newValCode = "9.8.4.1";
+                            deviceIDCode = "9.8.4.2";
                             break;
                             default:
                             break;
                         }
-                        deviceMO.addInput(strCh, s1, serialNumber, s2, offsetF, scaleF);
+                        deviceMO.addInput(strCh, newValCode, serialNumber, deviceIDCode, offsetF, scaleF);
                     }
 
                 }

@@ -9,6 +9,7 @@ using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Core;
 
 using storageUtils;
+using app2.contextContr;
 
 
 
@@ -46,7 +47,7 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
                     filesProcessed = 0;
                     packingError = null;
 
-                    workerThread = new Thread(new ThreadStart(testThreadSaving));
+                    workerThread = new Thread(new ThreadStart(workerThreadMethod));
                     workerThread.Start();
 
                     observerThread = new Thread(new ThreadStart(observerThreadMethod));
@@ -78,9 +79,9 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
                 {
                     // Invoke blocks until the UI thread has run the update, so a busy UI thread
                     // slows this loop.
-                    app2.contextContr.ControllContext.InstanceCC.MainPanel.Invoke(new EventHandler(delegate
+                    ControllContext.InstanceCC.MainPanel.Invoke(new EventHandler(delegate
                     {
-                        app2.contextContr.ControllContext.InstanceCC.MainPanel.infoWindowSet("files packed: " + filesProcessed);
+                        ControllContext.InstanceCC.MainPanel.infoWindowSet("files packed: " + filesProcessed);
                     }));
 
                     Thread.Sleep(200);
@@ -94,9 +95,9 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
                 {
 
                     // BeginInvoke does not wait, so this thread ends without holding up the UI.
-                    app2.contextContr.ControllContext.InstanceCC.MainPanel.BeginInvoke(new EventHandler(delegate
+                    ControllContext.InstanceCC.MainPanel.BeginInvoke(new EventHandler(delegate
                     {
-                        app2.contextContr.ControllContext.InstanceCC.MainPanel.infoWindowSet((packingError == null ? "OK" : storageUtils.Properties.LangTags.SavingDataFailed + " " + packingError) + ". Files packed: " + filesProcessed);
+                        ControllContext.InstanceCC.MainPanel.infoWindowSet((packingError == null ? "OK" : storageUtils.Properties.LangTags.SavingDataFailed + " " + packingError) + ". Files packed: " + filesProcessed);
                     }));
 
                     return;
@@ -108,7 +109,7 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
         /// Packs the measure data folder into "complete_&lt;day_month_year_HHhMMmSSs&gt;.zip", for
         /// example complete_05_03_2014_14h07m09s.zip.
         /// </summary>
-        public void testThreadSaving()
+        public void workerThreadMethod()
         {
             DirectoryInfo di = storageUtils.FileUtilsLib.prepareMeasureDataFold();
 
@@ -127,15 +128,15 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
         public void compressToZip(String outPathname, String password, String folderName)
         {
             FileStream fsOut = null;
-            ZipOutputStream fsOut2 = null;
+            ZipOutputStream zipStream = null;
 
             try
             {
                 fsOut = File.Create(outPathname);
-                fsOut2 = new ZipOutputStream(fsOut);
+                zipStream = new ZipOutputStream(fsOut);
 
-                fsOut2.SetLevel(3);
-                fsOut2.Password = password;
+                zipStream.SetLevel(3);
+                zipStream.Password = password;
 
                 // Characters to strip so entry names are relative to the folder: "C:\data" gives
                 // 8, "C:\data\" gives 8 as well.
@@ -146,9 +147,9 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
                 List<String> filesToAddL = new List<string>();
                 // The measure list file is packed first; its entry name is also cut at
                 // folderOffset, so its path is expected to lie under the packed folder.
-                filesToAddL.Add(app2.contextContr.ControllContext.InstanceCC.MeasureListFI.FullName);
+                filesToAddL.Add(ControllContext.InstanceCC.MeasureListFI.FullName);
 
-                CompressFolder(folderName, fsOut2, folderOffset, filesToAddL);
+                CompressFolder(folderName, zipStream, folderOffset, filesToAddL);
 
             }
             catch (Exception e)
@@ -161,10 +162,10 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
                 // is still being written out.
                 isJobDone = true;
 
-                if(fsOut2 != null){
+                if(zipStream != null){
                     // Makes Close also close the underlying file stream.
-                    fsOut2.IsStreamOwner = true;
-                    fsOut2.Close();
+                    zipStream.IsStreamOwner = true;
+                    zipStream.Close();
                 }
 
 
@@ -189,7 +190,7 @@ namespace app_odmerovaFullFR.dataManipulation.workerThreads
 
             string[] files = Directory.GetFiles(path);
             // The measure list, added first, is left out of the folder's files so it is packed once.
-            filesToAddL.AddRange(Array.FindAll(files, f => f != app2.contextContr.ControllContext.InstanceCC.MeasureListFI.FullName));
+            filesToAddL.AddRange(Array.FindAll(files, f => f != ControllContext.InstanceCC.MeasureListFI.FullName));
 
 
             foreach (string filename in filesToAddL)
