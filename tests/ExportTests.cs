@@ -86,8 +86,9 @@ namespace tests
         [Fact]
         public void ReducedExportListsTheReducedCodesPerFlatAndUnknownTypesManualReadings()
         {
-            ReadThree("ExpReduced", TestApp.LIST.Replace("\"RED4WM010\"/></subject>", "\"SV\"/></subject>"));
-            ControllContext.InstanceCC.saveManualMeasure("10000004", new Dictionary<string, string> { { "X.Y.Z", "7.5" } });
+            ReadThree("ExpReduced", TestApp.LIST.Replace("/></subject>", "/><device id=\"10000005\" addrRF=\"00ABCD05\" type=\"SV\"/></subject>"));
+            ControllContext.InstanceCC.setPerformedMeasure(Water("10000004", "000015.0*m3"), "RED4WM010", null, "00ABCD04");
+            ControllContext.InstanceCC.saveManualMeasure("10000005", new Dictionary<string, string> { { "X.Y.Z", "7.5" } });
             ControllContext.InstanceCC.saveManualMeasure("10000002", new Dictionary<string, string> { { "1.8.0", "4.5" } });
             ControllContext.InstanceCC.setPerformedMeasure(new Dictionary<string, string> { { "F.F", "00" }, { "0.2.1", "20000003" }, { "6.8.5", "00000245" } }, "VIP4RTN010.v20_004", null, "00ABCD03");
             Assert.True(Run(3, new StateHolderMy()));
@@ -100,7 +101,9 @@ namespace tests
                 Assert.Single(reduced.Split(new[] { name }, StringSplitOptions.None).Skip(1));
             }
             Assert.Contains("?????(typ) ; ", reduced);
-            Assert.Contains("????? ; 10000004 ; 7.5 ; ", reduced);
+            // The flat's name block stands above both of its types, whichever device is met first.
+            int cerny = reduced.IndexOf(" ; Cerny ; ");
+            Assert.InRange(reduced.IndexOf("RED4WM010 ; 10000004 ; "), cerny, reduced.IndexOf("????? ; 10000005 ; 7.5 ; "));
         }
 
         [Fact]

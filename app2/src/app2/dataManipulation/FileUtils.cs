@@ -802,7 +802,6 @@ namespace app2.dataManipulation
                 htTypeToSB.Add(AppContext.DEVICE_TYPE_UNKNOWN, new StringBuilder());
                 Dictionary<string, string[][]> reducedMeasureNamesMap = AppContext.InstanceAC.DeviceReducedCodesD;
                 StringBuilder EntireSB = new StringBuilder();
-                bool firstRowPrinted = false;
                 bool oneLinePrinted = false;
                 StringBuilder sbTemp;
                 foreach (AddrMO amo in htAMO.Values)
@@ -817,12 +816,11 @@ namespace app2.dataManipulation
                         if ((int)dmo.MeasureStatus < (int)MeasureStatus.Exported)
                             {
                                 // An empty builder means this type has no rows yet for the current
-                                // address, so its header is printed first. The name block is
-                                // printed before the first type of each address only.
+                                // address, so its header is printed first. The name block goes
+                                // into the file once per address, ahead of its first type.
                                 if (string.IsNullOrEmpty(htTypeToSB[devType].ToString()))
                                 {
-                                    printUserInfo(amo, devType, reducedMeasureNamesMap[devType], htTypeToSB[devType], !firstRowPrinted);
-                                    firstRowPrinted = true;
+                                    printUserInfo(amo, devType, reducedMeasureNamesMap[devType], htTypeToSB[devType], false);
                                 }
 
                                 // Dictionary indexing throws rather than returning null for a
@@ -863,6 +861,11 @@ namespace app2.dataManipulation
                     {
                         if (!string.IsNullOrEmpty(sb.ToString()))
                         {
+                            if (!oneLinePrinted)
+                            {
+                                printUserInfo_only(amo, EntireSB);
+                                EntireSB.Append("\r\n");
+                            }
                             oneLinePrinted = true;
                             EntireSB.Append(sb);
                             // Builders are reset after each address so the next address starts
@@ -876,7 +879,6 @@ namespace app2.dataManipulation
                         EntireSB.Append("\r\n");
                         oneLinePrinted = false;
                     }
-                    firstRowPrinted = false;
 
                 }
 
