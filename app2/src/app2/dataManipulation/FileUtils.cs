@@ -820,7 +820,7 @@ namespace app2.dataManipulation
                                 // into the file once per address, ahead of its first type.
                                 if (string.IsNullOrEmpty(htTypeToSB[devType].ToString()))
                                 {
-                                    printUserInfo(amo, devType, reducedMeasureNamesMap[devType], htTypeToSB[devType], false);
+                                    printUserInfo(devType, reducedMeasureNamesMap[devType], htTypeToSB[devType]);
                                 }
 
                                 // Dictionary indexing throws rather than returning null for a
@@ -1005,22 +1005,9 @@ namespace app2.dataManipulation
             sb.Append(LangTags.City + " ; ");
         }
 
-        static void printUserInfo(AddrMO addrMO, string deviceType, string[][] codesAndDesc, StringBuilder sb, bool printName)
+        static void printUserInfo(string deviceType, string[][] codesAndDesc, StringBuilder sb)
         {
-            // The name and address block is printed only when printName is true. The device-type
-            // code header follows in every case.
-            if (printName)
-            {
-                sb.Append(addrMO.FirstName + " ; ");
-                sb.Append(addrMO.LastName + " ; ");
-                sb.Append(addrMO.FloorNumber + " ; ");
-                sb.Append(addrMO.FlatNumber + " ; ");
-                sb.Append(addrMO.StreetName + " ; ");
-                sb.Append(addrMO.StreetNumber + " ; ");
-                sb.Append(addrMO.Town + " ; ");
-                sb.Append(addrMO.City + " ; ");
-                sb.Append("\r\n");
-            }
+            // The device-type code header; the flat's name block is printed by printUserInfo_only.
             sb.Append(deviceType + "(typ) ; ");
             if (codesAndDesc == null)
             {
